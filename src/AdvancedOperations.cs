@@ -449,7 +449,7 @@ namespace DataVectorOperations
                     double[] LSL = null;
 
                     LinearInterpolations lint = new LinearInterpolations();
-                    lint.LinearInterpolate(RX, Y, ref LSL, SFreq, EFreq, false, NumElm);
+                    lint.LinearInterpolate(RX, Y, out LSL, SFreq, EFreq, false, NumElm);
 
                     if (LSL != null)
                     {

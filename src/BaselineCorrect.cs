@@ -148,12 +148,12 @@ namespace DataVectorOperations
                 return false;
 
             // clone the source vector
-            DataVector.CloneTo(out BaselineVector);
+            DataVector.CloneTo(ref BaselineVector);
             if (BaselineVector == null)
                 return false;
 
             // always calc on the area data
-            BaselineVector.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, out resultData);
+            BaselineVector.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, ref resultData);
 
             for (int pointCounter = 0; pointCounter < (totalPoints - 1); pointCounter++)
             {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using NorleriaUtilities;
 using DataVectorInterfaces;
-using BaseItems;
 using BasicMathOperations;
 
 using DataVectorOperations;
@@ -46,7 +45,7 @@ namespace DataVectorOperations
             else
             {
                 // just clone it - we will handle resizing at next step
-                DataVector.CloneTo(out startingVector);
+                DataVector.CloneTo(ref startingVector);
             }
 
             if (startingVector != null)
@@ -112,11 +111,11 @@ namespace DataVectorOperations
                 // remember the NaN positions so they can be restored afterwards
                 VectorTools.LocateNans(returnVector, nanIndexes, slopes);
 
-                returnVector.GetDataByType(DimensionTypes.Area, out yData);
+                returnVector.GetDataByType(DimensionTypes.Area, ref yData);
                 VectorTools.RemoveNans(yData);
                 
-                returnVector.GetAxisByType(DimensionTypes.AbscissaAxis, out xAxis);
-                returnVector.GetAxisByType(DimensionTypes.OrdinateAxis, out dataAxis);
+                returnVector.GetAxisByType(DimensionTypes.AbscissaAxis, ref xAxis);
+                returnVector.GetAxisByType(DimensionTypes.OrdinateAxis, ref dataAxis);
 
                 double              fStartFreq = xAxis.First;
                 double              fEndFreq = xAxis.Last;
@@ -133,7 +132,7 @@ namespace DataVectorOperations
                         retStatus = VectorTools.AddElements(returnVector, numPts - 1, false);
                         if (retStatus)
                         {
-                            returnVector.GetDataByType(DimensionTypes.Area, out yData);
+                            returnVector.GetDataByType(DimensionTypes.Area, ref yData);
 
                             // Runs from the top down so that no source value is overwritten before
                             // it has been moved.
@@ -183,7 +182,7 @@ namespace DataVectorOperations
                         j = (int)(fEndFreq / CurrentSpacing + 0.2f);
                         if (BasicMathTools.IsOdd(j))
                             fEndFreq -= CurrentSpacing;
-                        returnVector.GetDataByType(DimensionTypes.Area, out yData);
+                        returnVector.GetDataByType(DimensionTypes.Area, ref yData);
                         j = 0;
                         // Keeps every second sample, starting one later if the start frequency
                         // moved.
@@ -199,8 +198,8 @@ namespace DataVectorOperations
                 }
                 if (retStatus)
                 {
-                    returnVector.GetAxisByType(DimensionTypes.AbscissaAxis, out xAxis);
-                    returnVector.GetAxisByType(DimensionTypes.OrdinateAxis, out dataAxis);
+                    returnVector.GetAxisByType(DimensionTypes.AbscissaAxis, ref xAxis);
+                    returnVector.GetAxisByType(DimensionTypes.OrdinateAxis, ref dataAxis);
                     xAxis.First = fStartFreq;
                     xAxis.Last = fEndFreq;
                     xAxis.NumElements = numPts;
@@ -239,7 +238,7 @@ namespace DataVectorOperations
             
             // get the source range and spacing
             VectorTools.XDataRange(DataVector, out startX, out stopX);
-            DataVector.GetDataByType(DimensionTypes.Area, out yData);
+            DataVector.GetDataByType(DimensionTypes.Area, ref yData);
             double                  vectorSpacing = VectorTools.GetDataSpacing(DataVector);
 
             // When the vector reports no spacing, it is derived from the range. Example: 0 to 100
@@ -280,7 +279,7 @@ namespace DataVectorOperations
                 iEndFreq = (iStartFreq + DeltaFreq * (iNumPts - 1));
             }
 
-            DataVector.CloneTo(out returnVector);
+            DataVector.CloneTo(ref returnVector);
             if (returnVector != null)
             {
                 retStatus = true;
@@ -301,7 +300,7 @@ namespace DataVectorOperations
                     if (additionalSpace > 0)
                     {
                         VectorTools.AddElements(returnVector, additionalSpace, false);
-                        returnVector.GetDataByType(DimensionTypes.Area, out padData);
+                        returnVector.GetDataByType(DimensionTypes.Area, ref padData);
                         for (int j = 0; j < additionalSpace; j++)
                         {
                             padData[oldNumPts + j] = padData[oldNumPts + j - 1];
@@ -335,16 +334,16 @@ namespace DataVectorOperations
             // calculate the step
 
             VectorTools.XDataRange(DataVector, out startX, out stopX);
-            DataVector.GetDataByType(DimensionTypes.Area, out yData);
+            DataVector.GetDataByType(DimensionTypes.Area, ref yData);
 
             sourceSpacing = VectorTools.GetDataSpacing(DataVector);
             if (sourceSpacing == 0)
                 sourceSpacing = (stopX - startX) / (yData.Length - 1);
 
-            DataVector.CloneTo(out intermediateController);
+            DataVector.CloneTo(ref intermediateController);
             IVectorAxis             xAxis = null;
 
-            intermediateController.GetAxisByType(DimensionTypes.AbscissaAxis, out xAxis);
+            intermediateController.GetAxisByType(DimensionTypes.AbscissaAxis, ref xAxis);
             if (xAxis != null)
             {
                 int             elementOffset = 0;
@@ -365,7 +364,7 @@ namespace DataVectorOperations
                     }
                     if (VectorTools.AddElements(intermediateController, elementOffset, true))
                     {
-                        if (intermediateController.GetDataByType(DimensionTypes.Area, out yData))
+                        if (intermediateController.GetDataByType(DimensionTypes.Area, ref yData))
                         {
                             for (int j = 0; j < elementOffset; j++)
                             {
@@ -387,7 +386,7 @@ namespace DataVectorOperations
                     }
                     if (VectorTools.AddElements(intermediateController, elementOffset, false))
                     {
-                        if (intermediateController.GetDataByType(DimensionTypes.Area, out yData))
+                        if (intermediateController.GetDataByType(DimensionTypes.Area, ref yData))
                         {
                             int         index = yData.Length;
 

@@ -23,9 +23,10 @@ namespace DataVectorOperations
             // there are also various utilities that govern functions that perform basic functions
             // these can be found in the DataVectorOperations namespace
             // Pass the "source data" from the location defined within the parameters "IDataVector" object
-            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, out sourceData);
+            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, ref sourceData);
             // create a new object by cloning the existing one - this copies over all the associated stuff - i.e unit types etc.
-            SampleInfo.CloneTo(out PhaseData);
+            PhaseData = null;
+            SampleInfo.CloneTo(ref PhaseData);
             PhaseCalculate  thisCalculate = new PhaseCalculate();
             bool retStatus = thisCalculate.PhaseCalculateArray(sourceData, out phaseArray, PhaseLength, Log2Size, Apodization, PhaseCorrection, PeakLocation);
             if (retStatus)
@@ -33,7 +34,7 @@ namespace DataVectorOperations
                 // set the unit and range of the phase axis
                 int fftLength = 0;
                 IVectorAxis         abscissaAxis = null;
-                PhaseData.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, out abscissaAxis);
+                PhaseData.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, ref abscissaAxis);
                 abscissaAxis.AxisUnit = (int)AxisTypes.DataPoints;
                 abscissaAxis.First = (double)(fftLength / -2f);
                 abscissaAxis.Last = (double)(fftLength / 2f - 1f);
@@ -45,9 +46,9 @@ namespace DataVectorOperations
 
         public static bool Apodize(IDataVector SampleInfo, ApodizationTypes Apodization, int PeakLocation)
         {
-            double[]                workingData;
+            double[]                workingData = null;
 
-            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, out workingData);
+            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, ref workingData);
             Apodize         thisApodization = new Apodize();
             bool retStatus = thisApodization.ApodizeArray(workingData, Apodization, false, PeakLocation);
             if (retStatus)
@@ -60,15 +61,15 @@ namespace DataVectorOperations
         public static bool FourierTransform(IDataVector SampleInfo, int PeakLocation, int Log2Size, out int NumTransformPoints)
         {
             int                         fftLength = 0;
-            double[]                    sampleData;
+            double[]                    sampleData = null;
             double[]                    transformArray;
 
             IVectorAxis                 abscissaAxis = null;
             IVectorAxis                 axis = null;
 
-            SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, out abscissaAxis);
-            SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.OrdinateAxis, out axis);
-            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, out sampleData);
+            SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, ref abscissaAxis);
+            SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.OrdinateAxis, ref axis);
+            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, ref sampleData);
             FourierTransform        thisTransform = new FourierTransform();
             bool retStatus = thisTransform.RotateAndFourierTransformArray(sampleData, Log2Size, PeakLocation, out transformArray);
             if (retStatus)
@@ -93,12 +94,12 @@ namespace DataVectorOperations
         /// </summary>
         public static bool PhaseCorrect(IDataVector SampleInfo, IDataVector PhaseData, float Bandwidth, PhaseCorrectionTypes PhaseCorrection)
         {
-            double[]                        phaseArray;
-            double[]                        transformArray;
+            double[]                        phaseArray = null;
+            double[]                        transformArray = null;
             double[]                        correctedTransformArray = null;
 
-            PhaseData.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, out phaseArray);
-            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, out transformArray);
+            PhaseData.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, ref phaseArray);
+            SampleInfo.GetDataByType(DataVectorInterfaces.DimensionTypes.Area, ref transformArray);
 
             PhaseCorrect    thisCorrect = new PhaseCorrect();
             bool retStatus = thisCorrect.PhaseCorrectArray(transformArray, phaseArray, PhaseCorrection, out correctedTransformArray);
@@ -106,9 +107,9 @@ namespace DataVectorOperations
             { 
 			    int fftLength = 0;
                 IVectorAxis abscissaAxis = null;
-                SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, out abscissaAxis);
+                SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, ref abscissaAxis);
                 IVectorAxis                 axis = null;
-                SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.OrdinateAxis, out axis);
+                SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.OrdinateAxis, ref axis);
                 abscissaAxis.AxisUnit = (int)AxisTypes.Wavenumber;
                 abscissaAxis.AxisUnitTextLong = "";
                 abscissaAxis.AxisUnitTextShort = "";
@@ -140,7 +141,7 @@ namespace DataVectorOperations
             int                         PhasesLog2Size = 10;
             NumTransformPoints = 0;
 
-            SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, out abscissaAxis);
+            SampleInfo.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, ref abscissaAxis);
             axisNumb = abscissaAxis.NumElements;
 
             float                       log2 = (float)Math.Log(2.0);

@@ -33,9 +33,9 @@ namespace DataVectorOperations
 
             VectorTools.XDataRange(DataVector, out sourceStartFreq, out sourceStopFreq);
             double[]                                sourceYData = null;
-            DataVector.GetDataByType(DimensionTypes.Area, out sourceYData);
+            DataVector.GetDataByType(DimensionTypes.Area, ref sourceYData);
             double[]                                sourceXData = null;
-            DataVector.GetDataByType(DimensionTypes.Range, out sourceXData);
+            DataVector.GetDataByType(DimensionTypes.Range, ref sourceXData);
             double                                  newVal;
             int numPoints = 0;
 
@@ -49,9 +49,9 @@ namespace DataVectorOperations
 
             // create objects
             IVectorAxis xAxis = null;
-            DataVector.GetAxisByType(DimensionTypes.AbscissaAxis, out xAxis);
+            DataVector.GetAxisByType(DimensionTypes.AbscissaAxis, ref xAxis);
             IVectorAxis yAxis = null;
-            DataVector.GetAxisByType(DimensionTypes.OrdinateAxis, out yAxis);
+            DataVector.GetAxisByType(DimensionTypes.OrdinateAxis, ref yAxis);
 
             IVectorAxis newXAxis = null;
             IVectorAxis newYAxis = null;

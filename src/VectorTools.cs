@@ -252,11 +252,10 @@ namespace DataVectorOperations
                 }
                 else
                 {
-                    // For a descending axis the offset is measured back from Last, not forward
-                    // from First. Both index formulas must then agree with IndexToXPosition, which
-                    // always counts from First.
-                    LeftIndex = (int)((LastX - XPosition - HalfUnit) / dAxisUnit);
-                    RightIndex = (int)((LastX - XPosition + HalfUnit) / dAxisUnit);
+                    // A descending axis has a negative spacing, so the offset is still counted
+                    // from First, as IndexToXPosition counts it.
+                    LeftIndex = (int)((XPosition - FirstX - HalfUnit) / dAxisUnit);
+                    RightIndex = (int)((XPosition - FirstX + HalfUnit) / dAxisUnit);
                 }
 
                 // IndexToXPosition still computes a position for an implicit index outside the
@@ -2084,7 +2083,8 @@ namespace DataVectorOperations
             BlankStart.Clear();
             BlankEnd.Clear();
 
-            dSpacing = GetDataSpacing(DataVector);
+            // The spacing is signed; NoteX below gives the direction.
+            dSpacing = Math.Abs(GetDataSpacing(DataVector));
 
             DataVector.GetDataByType(DimensionTypes.dtYAxis, ref YDataArray);
 
