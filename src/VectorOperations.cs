@@ -785,9 +785,11 @@ namespace DataVectorOperations
                     VectorConversions.Convert(ReferenceClone, AxisTypes.Fraction);
                 }
 
-                // The arithmetic reads Sample's own values. Result is a clone that receives the
-                // output and is cut down to the common range.
-                Successful = SubtractScaledCommonRange_Corrected(Sample, ReferenceClone, Result, Factor);
+                // The arithmetic reads a copy of the converted Result, since Sample keeps its own
+                // unit. Result receives the output and is cut down to the common range.
+                IDataVector ConvertedSample = null;
+                Result.CloneTo(ref ConvertedSample);
+                Successful = SubtractScaledCommonRange_Corrected(ConvertedSample, ReferenceClone, Result, Factor);
 
                 // The original units are restored on both Result and the reference, whether or not
                 // the subtraction succeeded.

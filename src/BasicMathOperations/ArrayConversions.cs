@@ -34,6 +34,5 @@ namespace BasicMathOperations
         {
             return BasicArrayMath.Apply(Data, ValueConversions.FromKubelkaMunkToTransmittance);
         }
-
     }
 }

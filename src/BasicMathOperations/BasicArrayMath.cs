@@ -138,13 +138,15 @@ namespace BasicMathOperations
         }
 
         /// <summary>
-        /// NaN blanks are passed over; a range of blanks alone fails.
+        /// The ends may come in either order. NaN blanks are passed over; a range of blanks alone
+        /// fails.
         /// </summary>
         public static bool MinMax(double[] Data, int StartIndex, int EndIndex, ref double Min, ref double Max, ref int MinIndex, ref int MaxIndex)
         {
             int minIndex = -1;
             int maxIndex = -1;
 
+            BasicMathTools.OrderValues(ref StartIndex, ref EndIndex);
             if (!IsRange(Data, StartIndex, EndIndex))
                 return false;
 
