@@ -1294,8 +1294,8 @@ namespace DataVectorOperations
             IVectorAxis YAxis = null;
             GetPointers(DataVector, out YDataArray, out XAxis, out YAxis);
             // The width is built from the axis spacing, so each step walked is assumed to be one
-            // spacing wide.
-            RangeBase = XAxis.Spacing;
+            // spacing wide. The spacing is negative on a descending axis, so its size is taken.
+            RangeBase = Math.Abs(XAxis.Spacing);
 
             // A percentage of zero or below falls back to 50. This avoids a zero division in the
             // factor below.
