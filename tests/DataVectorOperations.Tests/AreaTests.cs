@@ -1,0 +1,105 @@
+using System;
+using DataVectorInterfaces;
+using Xunit;
+
+namespace DataVectorOperations.Tests
+{
+    public class AreaTests
+    {
+        private const double Root2Pi = 2.5066282746310002;
+
+        // A Gaussian band, sigma 10 and height 1, on the baseline 0.05 + 0.00002 x, 2000 to 1400 cm-1.
+        private static IDataVector Band(double Centre)
+        {
+            return Spectra.Make(601, 2000, 1400, x => 0.05 + 0.00002 * x + Spectra.Gaussian(x, Centre, 10, 1));
+        }
+
+        [Fact]
+        public void TheAreaIsTakenAboveTheChosenBaseline()
+        {
+            IDataVector band = Band(1700);
+            double area;
+
+            Assert.True(Area.AreaCalc(band, 1800, 1600, 1800, 1600, out area));
+            Assert.Equal(10 * Root2Pi, area, 6);
+            Assert.True(Area.AreaCalc(band, 1600, 1800, -1, -1, out area));
+            Assert.Equal(10 * Root2Pi + 16.8, area, 6);
+            // Averages over 1790-1810 and 1590-1610 give the same straight baseline.
+            Assert.True(Area.AreaCalc(band, 1800, 1600, 1, 1790, 1810, 1, 1590, 1610, out area));
+            Assert.Equal(10 * Root2Pi, area, 6);
+
+            Assert.False(Area.AreaCalc(null, 1800, 1600, 1800, 1600, out area));
+            Assert.Equal(0, area);
+        }
+
+        [Fact]
+        public void HeightsAndExtremesAreMeasuredFromTheBaseline()
+        {
+            IDataVector band = Band(1700);
+            double value;
+
+            Assert.True(Area.HeightCalc(band, 1700, 1800, 1600, out value));
+            Assert.Equal(1, value, 9);
+            Assert.True(Area.HeightCalc(band, 1700, -1, -1, out value));
+            Assert.Equal(1.084, value, 9);
+            Assert.True(Area.PkMaxCalc(band, 1750, 1650, 1800, 1600, out value));
+            Assert.Equal(1, value, 9);
+            Assert.True(Area.PkMinCalc(band, 1750, 1650, 1800, 1600, out value));
+            Assert.Equal(Spectra.Gaussian(1650, 1700, 10, 1), value, 9);
+            Assert.True(Area.PkAvgCalc(band, 1702, 1698, -1, -1, out value));
+            double mean = 0;
+            for (int x = 1698; x <= 1702; x++)
+                mean += (0.05 + 0.00002 * x + Spectra.Gaussian(x, 1700, 10, 1)) / 5;
+            Assert.Equal(mean, value, 9);
+        }
+
+        [Fact]
+        public void ThePeakIsLocatedOnTheGridAndBetweenIt()
+        {
+            IDataVector band = Band(1700.3);
+            double location, width;
+
+            Assert.True(Area.PkLocCalc(band, 1750, 1650, 1800, 1600, out location));
+            Assert.Equal(1700, location);
+            Assert.True(Area.TQPkLocCalc(band, 1750, 1650, 1800, 1600, out location));
+            Assert.Equal(1700.3, location, 2);
+            // The full width at half height of a Gaussian is 2.3548 sigma.
+            Assert.True(Area.PkWidthCalc(band, 50, 1750, 1650, out width));
+            Assert.Equal(23.548, width, 0);
+            Assert.True(Area.PkWidthCalc(band, -50, 1750, 1650, out width));
+            Assert.Equal(23.548, width, 0);
+        }
+
+        [Fact]
+        public void RegionsAreAveragedOrSearchedWhereTheYValuesAreNumbers()
+        {
+            double x, y, count;
+            double[] yData = { 1, double.NaN, 3, 8 };
+
+            Area.AvgInRange(null, yData, true, 10, 16, out x, out y, out count);
+            Assert.Equal(new[] { 3, 4.0, 13 + 1.0 / 3 }, new[] { count, y, x });
+            Area.FindMinOrMaxInRange(false, new double[] { 1, 2, 3, 4 }, yData, false, 1, 4, out x, out y, out count);
+            Assert.Equal(new[] { 8, 4.0 }, new[] { y, x });
+            Area.FindMinOrMaxInRange(true, null, yData, true, 10, 16, out x, out y, out count);
+            Assert.Equal(new[] { 1, 10.0 }, new[] { y, x });
+        }
+
+        [Fact]
+        public void AFittedBaselineNeedsARegionOnTheAxis()
+        {
+            QRegionInfo region = new QRegionInfo();
+            region.wQRegionType = QRegionTypes.QArea;
+            region.wQCalculationType = QCalculationTypes.QCorrected;
+            region.wQBaselineType = QBaselineTypes.LinearRemoved;
+            region.dbQSRegion = -1;
+            region.dbQERegion = 1600;
+            int error;
+
+            Assert.Equal(2, Area.BaselinePick(Band(1700), region));
+            Assert.False(Area.CalculateArea(Band(1700), region, out error));
+            Assert.Equal(200, error);
+            Assert.False(Area.CalculateArea(null, region, out error));
+            Assert.Equal(1, error);
+        }
+    }
+}
