@@ -15,16 +15,16 @@ namespace DataVectorOperations
                 return AreaOffset;
 
             IVectorAxis Axis = null;
-            // The offset depends only on the unit of the dependent (IDD) axis. Percent and
-            // Absorbance give 100, nanoseconds and seconds give 1, and any other unit or a missing
-            // axis gives 0.
+            // The offset depends only on the unit of the dependent (IDD) axis. Percent
+            // transmittance and reflectance give 100, nanoseconds and seconds give 1, and any
+            // other unit, absorbance included, or a missing axis gives 0.
             DataVector.GetAxisByType(DimensionTypes.IDD, ref Axis);
             if (Axis != null)
             {
                 switch ((AxisTypes)Axis.AxisUnit)
                 {
                     case AxisTypes.Percent:
-                    case AxisTypes.Absorbance:
+                    case AxisTypes.Reflectance:
                         AreaOffset = 100.0;
                         break;
                     case AxisTypes.NANOSEC:
@@ -1376,8 +1376,8 @@ namespace DataVectorOperations
             }
 
             double Multiplier = 1.0;
-            // A descending X axis, where Last is below First, flips the sign of the spacing so the
-            // derivative is taken with respect to the increasing X value.
+            // A descending X axis, where Last is below First, flips the sign of the spacing's size
+            // so the derivative is taken with respect to the increasing X value.
             if (XAxis.Last < XAxis.First)
                 Multiplier = -1.0;
 
@@ -1386,7 +1386,7 @@ namespace DataVectorOperations
 
             if (!BasicMathOperations.BasicArrayMath.
                                        Derivative(YData, derivativeOrder,
-                                       width, polynomialOrder, XAxis.Spacing * Multiplier))
+                                       width, polynomialOrder, Math.Abs(XAxis.Spacing) * Multiplier))
             {
                 dataVector.EndObjectChange();
                 return false;
@@ -1522,7 +1522,7 @@ namespace DataVectorOperations
             // overload, which takes spacing before segmentSize and gap.
             if (!BasicMathOperations.BasicArrayMath.
                 Derivative(YData, derivativeOrder, 3, 2,
-                segmentSize, gap, Multiplier * XAxis.Spacing))
+                segmentSize, gap, Multiplier * Math.Abs(XAxis.Spacing)))
             {
                 dataVector.EndObjectChange();
                 return false;

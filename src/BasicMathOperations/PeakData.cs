@@ -8,6 +8,5 @@ namespace BasicMathOperations
     {
         public double PeakLocation { get; set; }
         public double RealPeakLocation { get; set; }
-        public double PeakHeight { get; set; }
     }
 }

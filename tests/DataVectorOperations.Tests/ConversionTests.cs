@@ -54,6 +54,7 @@ namespace DataVectorOperations.Tests
             Assert.Equal(3, VectorTools.GetAreaOffset(Spectra.Make(3, 1, 3, x => x, AxisTypes.Arbitrary)));
             Assert.Equal(0, VectorTools.GetAreaOffset(Spectra.Make(3, 1, 3, x => x, AxisTypes.Absorbance)));
             Assert.Equal(100, VectorOperations.GetAreaOffset(Spectra.Make(3, 1, 3, x => x, AxisTypes.Percent)));
+            Assert.Equal(0, VectorOperations.GetAreaOffset(Spectra.Make(3, 1, 3, x => x, AxisTypes.Absorbance)));
             Assert.Equal(1, VectorOperations.GetAreaOffset(Spectra.Make(3, 1, 3, x => x, AxisTypes.SECONDS)));
             Assert.Equal(0, VectorOperations.GetAreaOffset(null));
         }
