@@ -60,7 +60,9 @@ namespace DataVectorOperations
             yAxis.CloneTo(out newYAxis);
 
             newXAxis.First = StartFreq;
-            newXAxis.Last = EndFreq;
+            // The last point is where the grid of DataSpacing steps ends, which the rounding
+            // above may put a little past EndFreq.
+            newXAxis.Last = StartFreq + DataSpacing * (numPoints - 1);
             newXAxis.NumElements = numPoints;
 
             double[] newYData = new double[numPoints];
