@@ -1000,16 +1000,15 @@ namespace DataVectorOperations
             DataVectorAxis.Last *= FF;
             LF *= FF;
             SpecParams.SetByName("LaserFrequency", LF);
-            // This returns to the unit the data had on entry, before the converted values are
-            // written back.
-            if (DidNotAbs)
-            {
-                VectorConversions.Convert(Sample, OldAxis);
-            }            
             // NumElements is set before SetNewDataAndRange so the new range covers the same NE
             // points that were resampled.
             DataVectorAxis.NumElements = NE;
             VectorTools.SetNewDataAndRange(Sample, DataVectorAxis.First, DataVectorAxis.Last, NewXData);
+            // This returns the written values to the unit the data had on entry.
+            if (DidNotAbs)
+            {
+                VectorConversions.Convert(Sample, OldAxis);
+            }            
             Sample.EndObjectChange();
             return bRet;
         }
@@ -1052,12 +1051,12 @@ namespace DataVectorOperations
             double Stepped = FreqVectorAxis.Spacing;
             if (Stepped != 0)
             {
-                // SOL starts at LF/128 and halves until it is within 1 % of the spacing; if the
-                // spacing is not near LF/2^n, the loop keeps halving until SOL is small enough to
-                // fall within that band.
+                // SOL starts at LF/128 and halves until it is within 1 % of the spacing. It stops
+                // once it falls below that band, so a spacing that is negative or not near LF/2^n
+                // fails the point-count test below.
                 double MOT = Stepped / 100.0;
                 double SOL = LF / (128);
-                while (Math.Abs(Stepped - SOL) > MOT)
+                while ((Math.Abs(Stepped - SOL) > MOT) && (SOL > Math.Abs(Stepped) - Math.Abs(MOT)))
                 {
                     SOL = SOL / (2.0);
                 }

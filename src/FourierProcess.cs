@@ -8,10 +8,6 @@ namespace DataVectorOperations
     public class FourierProcess
     {
 
-        /// <summary>
-        /// fftLength is never assigned after its zero start, so the phase axis always runs from 0
-        /// to -1.
-        /// </summary>
         public static bool PhaseCalculate(IDataVector SampleInfo, out IDataVector PhaseData, int PhaseLength, int Log2Size, int PeakLocation, 
                                             ApodizationTypes Apodization, PhaseCorrectionTypes PhaseCorrection)
         {
@@ -32,10 +28,11 @@ namespace DataVectorOperations
             if (retStatus)
             {
                 // set the unit and range of the phase axis
-                int fftLength = 0;
+                int fftLength = phaseArray.Length;
                 IVectorAxis         abscissaAxis = null;
                 PhaseData.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, ref abscissaAxis);
                 abscissaAxis.AxisUnit = (int)AxisTypes.DataPoints;
+                abscissaAxis.NumElements = fftLength;
                 abscissaAxis.First = (double)(fftLength / -2f);
                 abscissaAxis.Last = (double)(fftLength / 2f - 1f);
                 // pass the values back - we dont need to worry about what is the "output dimension" - the object handled this during initialization
@@ -76,6 +73,7 @@ namespace DataVectorOperations
             {
                 axis.AxisUnit = (int)AxisTypes.Transform;
                 fftLength = transformArray.Length;
+                abscissaAxis.NumElements = fftLength;
                 abscissaAxis.First = (double)(fftLength / -2f);
                 abscissaAxis.Last = (double)(fftLength / 2f - 1f);
                 SampleInfo.SetDataByType(DataVectorInterfaces.DimensionTypes.Area, transformArray);

@@ -310,9 +310,9 @@ namespace DataVectorOperations
                         // ordering for the spectrum may have to be switched
                         // when ascending flag is true reverse the data array's order.
                         double[] DataArray = null;
-                        // When the folded range is inverted, the X data is reversed in place so
+                        // When the folded range is inverted, the Y data is reversed in place so
                         // that it matches the swapped First and Last.
-                        FirstAxis.GetData(ref DataArray);
+                        SecondAxis.GetData(ref DataArray);
 
                         int pBufLeftIdx = 0;
                         int pBufRightIdx = NumPoints - 1;

@@ -1,0 +1,191 @@
+using System;
+using BasicMathOperations;
+using DataVectorInterfaces;
+using NorleriaDefines;
+using ParamObj;
+using Xunit;
+
+namespace DataVectorOperations.Tests
+{
+    public class FourierTests
+    {
+        private static ParamObject Info(IDataVector Vector)
+        {
+            return (ParamObject)((IParamObjectList)Vector).GetParamObjectByName("DataContainers.SpectralInfo");
+        }
+
+        // 1024 points with the centre burst at point 300: a cosine of 100 cycles per 1024 points.
+        private static IDataVector Interferogram()
+        {
+            IDataVector vector = Spectra.Make(1024, 0, 1023, i => Math.Cos(2 * Math.PI * 100 * (i - 300) / 1024) + 0.5 * Math.Cos(2 * Math.PI * 40 * (i - 300) / 1024), AxisTypes.Arbitrary);
+            IVectorAxis xAxis = null;
+            vector.GetAxisByType(DimensionTypes.XAxis, ref xAxis);
+            xAxis.AxisUnit = (int)AxisTypes.DataPoints;
+            return vector;
+        }
+
+        [Fact]
+        public void AnInterferogramBecomesASingleBeamWithItsBandsInPlace()
+        {
+            // 512 points over 8000 cm-1: 100 cycles stand at 1562.5 cm-1, 40 at 625.
+            IDataVector sample = Interferogram();
+            int numPoints;
+
+            Assert.True(FourierProcess.CreateSingleBeam(sample, ApodizationTypes.Triangular, PhaseCorrectionTypes.Mertz, 0, 300, 8000, out numPoints));
+            Assert.Equal(1024, numPoints);
+            Assert.Equal(AxisTypes.Wavenumber, VectorTools.XAxisType(sample));
+            Assert.Equal(AxisTypes.SingleBeam, VectorTools.YAxisType(sample));
+            Assert.Equal(512, Spectra.Y(sample).Length);
+
+            double min, max, position = 0;
+            int minIndex, maxIndex;
+            VectorOperations.MinMax(sample, out min, out max, out minIndex, out maxIndex);
+            Assert.True(VectorTools.IndexToXPosition(sample, maxIndex, ref position));
+            Assert.Equal(1562.5, position);
+            Assert.Equal(0.5, Spectra.Y(sample)[40] / max, 3);
+
+            // The power spectrum gives the same bands; the phase vector spans the phase array.
+            IDataVector power = Interferogram(), phase;
+            Assert.True(FourierProcess.PhaseCalculate(power, out phase, 200, 10, 300, ApodizationTypes.HappGenzel, PhaseCorrectionTypes.Mertz));
+            double start, end;
+            VectorTools.XDataRange(phase, out start, out end);
+            Assert.Equal(new[] { -256.0, 255 }, new[] { start, end });
+            Assert.Equal(1, VectorTools.GetDataSpacing(phase));
+            Assert.True(FourierProcess.CreateSingleBeam(power, ApodizationTypes.Boxcar, PhaseCorrectionTypes.PowerSpectrum, 1, 300, 8000, out numPoints));
+            Assert.Equal(2048, numPoints);
+            VectorOperations.MinMax(power, out min, out max, out minIndex, out maxIndex);
+            Assert.True(VectorTools.IndexToXPosition(power, maxIndex, ref position));
+            Assert.Equal(1562.5, position, 0);
+
+            Assert.False(FourierProcess.CreateSingleBeam(Interferogram(), ApodizationTypes.Boxcar, PhaseCorrectionTypes.Mertz, 0, 2000, 8000, out numPoints));
+        }
+
+        [Fact]
+        public void LimitsBeyondTheFoldingFrequencyAreFoldedBack()
+        {
+            // 400 to 4000 cm-1 in steps of 2; the folding frequency is 15798 / 2 = 7899.
+            IDataVector vector = Spectra.Make(1801, 400, 4000, x => x);
+            Info(vector).SetByName("LaserFrequency", 15798f);
+            Info(vector).SetByName("SampleSpacing", 2f);
+            double start = 3000, end = 500;
+
+            Assert.Equal(1251, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
+            Assert.Equal(new[] { 500.0, 3000 }, new[] { start, end });
+
+            // 12000 to 14000 fold onto 3798 to 1798, read in reverse.
+            vector = Spectra.Make(1801, 400, 4000, x => x);
+            Info(vector).SetByName("LaserFrequency", 15798f);
+            Info(vector).SetByName("SampleSpacing", 2f);
+            start = 12000;
+            end = 14000;
+            Assert.Equal(1001, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
+            Assert.Equal(new[] { 12000.0, 14000 }, new[] { start, end });
+            Assert.Equal(3798, Spectra.Y(vector)[0]);
+            Assert.Equal(1798, Spectra.Y(vector)[1000]);
+
+            start = -1;
+            Assert.Equal(0, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
+            Info(vector).SetByName("SampleSpacing", 0f);
+            start = 12000;
+            Assert.Equal(0, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
+        }
+
+        [Fact]
+        public void TheInterferogramHeaderFollowsPointsAddedAtTheStart()
+        {
+            IDataVector raw = Spectra.Make(11, 100, 120, x => 0);
+            IVectorAxis yAxis = null;
+            raw.GetAxisByType(DimensionTypes.YAxis, ref yAxis);
+            Info(raw).SetByName("FinalPeakPos", 60u);
+            Info(raw).SetByName("InterpolatedPeak", 30f);
+
+            Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, 5));
+            Assert.Equal(60u, Info(raw).GetByName("FinalPeakPos"));
+
+            yAxis.AxisUnit = VectorUnits.VectorUnitType.DigitizerUnits;
+            Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, 5));
+            Assert.Equal(50u, Info(raw).GetByName("FinalPeakPos"));
+            Assert.Equal(25f, Info(raw).GetByName("InterpolatedPeak"));
+            Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, false, true, 5));
+            Assert.Equal(60u, Info(raw).GetByName("FinalPeakPos"));
+
+            Info(raw).SetByName("PhysicalPeakPos", 40u);
+            Info(raw).SetByName("ZPDPos", 20u);
+            Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, false, true, 2));
+            Assert.Equal(new object[] { 44u, 22u }, new[] { Info(raw).GetByName("PhysicalPeakPos"), Info(raw).GetByName("ZPDPos") });
+            Assert.False(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, -1));
+        }
+
+        [Fact]
+        public void ASpectrumIsRegriddedToAnotherLaserFrequency()
+        {
+            // On a grid of 15798 / 8192 cm-1, a band at 1000 cm-1 in %T keeps its place and unit.
+            double step = 15798.0 / 8192;
+            IDataVector vector = Spectra.Make(1001, 400 * step, 1400 * step, x => 100 * Math.Pow(10, -Spectra.Gaussian(x, 1000, 20, 1)), AxisTypes.PercentTransmittance);
+            Info(vector).SetByName("LaserFrequency", 15798f);
+            double start, end;
+
+            Assert.True(AdvancedOperations.PreAccordianSpectrum(vector));
+            Assert.True(AdvancedOperations.AccordianSpectrum(vector, 15798 * 1.001, true));
+            Assert.Equal(15798 * 1.001, (float)Info(vector).GetByName("LaserFrequency"), 1);
+            Assert.Equal(AxisTypes.PercentTransmittance, VectorTools.YAxisType(vector));
+            VectorTools.XDataRange(vector, out start, out end);
+            Assert.Equal(400 * step * 1.001, start, 3);
+            Assert.Equal(10, YAt(vector, 1000), 1);
+            Assert.Equal(100, YAt(vector, 800), 3);
+
+            IDataVector other = Spectra.Make(1001, 400, 1400, x => Spectra.Gaussian(x, 1000, 20, 1));
+            Assert.True(FourierProcess.AccordianSpectrum(other, 15798, 15798 * 1.001, true));
+            VectorTools.XDataRange(other, out start, out end);
+            Assert.Equal(1400 * 1.001, end, 3);
+            Assert.Equal(1, YAt(other, 1000), 3);
+            Assert.Equal(AxisTypes.Absorbance, VectorTools.YAxisType(other));
+
+            // A descending axis, or one off the laser grid, is refused rather than looped on.
+            IDataVector descending = Spectra.Make(1001, 1400 * step, 400 * step, x => 1);
+            Info(descending).SetByName("LaserFrequency", 15798f);
+            Assert.False(AdvancedOperations.PreAccordianSpectrum(descending));
+            IDataVector offGrid = Spectra.Make(1001, 400, 1900, x => 1);
+            Info(offGrid).SetByName("LaserFrequency", 15798f);
+            Assert.False(AdvancedOperations.PreAccordianSpectrum(offGrid));
+        }
+
+        [Fact]
+        public void CarbonDioxideAndWaterBandsAreTakenOut()
+        {
+            Func<double, double> sampleBand = x => Spectra.Gaussian(x, 1700, 15, 1);
+            Func<double, double> co2 = x => Spectra.Gaussian(x, 2350, 10, 1);
+            Func<double, double> water = x => Spectra.Gaussian(x, 3700, 10, 1);
+
+            IDataVector reference = Spectra.Make(1801, 400, 4000, x => co2(x) + water(x) + Spectra.Gaussian(x, 1000, 10, 1));
+            IDataVector sample = Spectra.Make(1801, 400, 4000, x => sampleBand(x) + 0.5 * co2(x) + 0.3 * water(x));
+            Info(reference).SetByName("LaserFrequency", 15798f);
+            Info(sample).SetByName("LaserFrequency", 15798f);
+            sample.Title = "sample";
+
+            IDataVector co2Only;
+            Assert.True(AdvancedOperations.GenerateCO2ReferenceSpectrum(reference, out co2Only));
+            Assert.Equal(0, YAt(co2Only, 1000), 6);
+            Assert.Equal(1, YAt(co2Only, 2350), 6);
+
+            Assert.True(AdvancedOperations.CO2Correction(sample, reference, false));
+            Assert.Equal("sample CO2 Corrected", sample.Title);
+            Assert.Equal(0, YAt(sample, 2350), 6);
+            Assert.Equal(0.3, YAt(sample, 3700), 6);
+            Assert.True(AdvancedOperations.H2OCorrection(sample, reference, false));
+            Assert.Equal(0, YAt(sample, 3700), 6);
+            for (double x = 400; x <= 4000; x += 50)
+                Assert.Equal(sampleBand(x), YAt(sample, x), 6);
+
+            Assert.False(AdvancedOperations.CO2Correction(sample, reference, true));
+            Assert.False(AdvancedOperations.CO2Correction(sample, null, false));
+        }
+
+        private static double YAt(IDataVector Vector, double X)
+        {
+            double value;
+            Assert.True(VectorTools.ExtractElement(Vector, X, out value));
+            return value;
+        }
+    }
+}
