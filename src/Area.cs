@@ -517,7 +517,7 @@ namespace DataVectorOperations
 	        {
 		        bRet = true;
 
-		        FullArea = rinfo.dbCorrHeight;
+		        FullArea = rinfo.dbCorrInterpVal;
 	        }
             else
             {
@@ -2182,8 +2182,8 @@ namespace DataVectorOperations
 							        }
 							        else 
 							        {
-                                        xout = b + m * (leftPrev - xOffset);
-                                        xout += a2 * (leftPrev - xOffset) * (leftPrev - xOffset);
+                                        xout = b + m * (rightPrev - xOffset);
+                                        xout += a2 * (rightPrev - xOffset) * (rightPrev - xOffset);
 							        }
 
 							        height2 = val - xout;
@@ -4313,7 +4313,7 @@ namespace DataVectorOperations
 					        // determinant is not positive, the fit collapses to a flat line at
 					        // mean Y.
 					        double det = n * sumXX * sumXXXX - sumXX * sumXX * sumXX - n * sumXXX * sumXXX;
-					        double c0 = -sumXX * sumXXX;
+					        double c0 = sumXX * sumXXX;
 					        double c1 = -sumXX * sumXX;
 					        double c2 = n * sumXXXX - sumXX * sumXX;
 					        double c3 = -n * sumXXX;
