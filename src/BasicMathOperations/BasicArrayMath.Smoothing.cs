@@ -43,9 +43,10 @@ namespace BasicMathOperations
         }
 
         /// <summary>
-        /// The gap-segment derivative: the data are averaged over SegmentSize points, then
-        /// differenced across 2 Gap points, Order times. The first and last points, which have no
-        /// points across the gap, take the nearest computed value.
+        /// The gap-segment derivative: the data are first smoothed (Savitzky–Golay, Width and
+        /// PolynomialOrder; 3 and 2 leave them as they are), then averaged over SegmentSize points
+        /// and differenced across 2 Gap points, Order times. The first and last points, which
+        /// have no points across the gap, take the nearest computed value.
         /// </summary>
         public static bool Derivative(double[] Data, int Order, int Width, int PolynomialOrder, int Spacing, int SegmentSize, int Gap)
         {
@@ -60,6 +61,9 @@ namespace BasicMathOperations
 
             double[] work = (double[])Data.Clone();
             int reach = Gap + SegmentSize / 2;
+
+            if (!Smooth(work, Width, PolynomialOrder, true))
+                return false;
 
             for (int pass = 0; pass < Order; pass++)
             {

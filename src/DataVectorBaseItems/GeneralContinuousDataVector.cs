@@ -15,7 +15,7 @@ namespace DataVectorBaseItems
         private const int XAxisIndex = 1;
 
         private IVectorAxis[] axes = new IVectorAxis[2];
-        private ParamObject spectralInfo = new ParamObject(SpectralInfoName);
+        private ParamObject spectralInfo = new ParamObject();
         private int changeDepth = 0;
 
         public GeneralContinuousDataVector()

@@ -4,19 +4,12 @@ using System.Collections.Generic;
 namespace ParamObj
 {
     /// <summary>
-    /// A named block of parameters, each value kept boxed as it was set.
+    /// A block of parameters, each value kept boxed as it was set.
     /// </summary>
     public class ParamObject
     {
         private readonly List<string> paramNames = new List<string>();
         private readonly Dictionary<string, object> paramValues = new Dictionary<string, object>();
-
-        public ParamObject(string Name)
-        {
-            this.Name = Name;
-        }
-
-        public string Name { get; private set; }
 
         /// <summary>
         /// Returns the value of that name, or null when it was never set.
@@ -50,7 +43,7 @@ namespace ParamObj
 
         public ParamObject Clone()
         {
-            ParamObject copy = new ParamObject(Name);
+            ParamObject copy = new ParamObject();
 
             foreach (string paramName in paramNames)
                 copy.SetByName(paramName, paramValues[paramName]);
