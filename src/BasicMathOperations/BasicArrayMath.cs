@@ -1,4 +1,5 @@
 using System;
+using MathNet.Numerics;
 
 namespace BasicMathOperations
 {
@@ -426,24 +427,16 @@ namespace BasicMathOperations
             if ((Data == null) || !RemoveLine || (Data.Length < 2))
                 return Data;
 
-            int n = Data.Length;
-            double meanX = (n - 1) / 2.0;
-            double meanY = 0;
-            double sumXY = 0;
-            double sumXX = 0;
+            double[] index = new double[Data.Length];
+            double[] residuals = new double[Data.Length];
 
-            Mean(Data, ref meanY);
-            for (int i = 0; i < n; i++)
-            {
-                sumXY += (i - meanX) * (Data[i] - meanY);
-                sumXX += (i - meanX) * (i - meanX);
-            }
+            for (int i = 0; i < index.Length; i++)
+                index[i] = i;
 
-            double slope = sumXY / sumXX;
-            double[] residuals = new double[n];
+            var line = Fit.Line(index, Data);
 
-            for (int i = 0; i < n; i++)
-                residuals[i] = Data[i] - (meanY + slope * (i - meanX));
+            for (int i = 0; i < index.Length; i++)
+                residuals[i] = Data[i] - (line.Item1 + line.Item2 * i);
             return residuals;
         }
 

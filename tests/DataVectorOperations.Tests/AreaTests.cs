@@ -85,6 +85,29 @@ namespace DataVectorOperations.Tests
         }
 
         [Fact]
+        public void NoiseIsMeasuredAboutTheLineWhenTheBaselineIsRemoved()
+        {
+            // A ramp with +-0.1 alternating on it: 0.2 peak to peak and 0.1 RMS about the line.
+            IDataVector noisy = Spectra.Make(101, 1000, 1100, x => 0.01 * (x - 1000) + ((int)x % 2 == 0 ? 0.1 : -0.1));
+            QRegionInfo region = new QRegionInfo();
+            region.wQCalculationType = QCalculationTypes.QCorrected;
+            region.dbQSRegion = 1000;
+            region.dbQERegion = 1100;
+
+            region.wQRegionType = QRegionTypes.QPPNoise;
+            region.wQBaselineType = QBaselineTypes.LinearRemoved;
+            Assert.True(Area.CalculateArea(noisy, region));
+            Assert.Equal(0.2, region.dbCorrArea, 2);
+            region.wQRegionType = QRegionTypes.QRMSNoise;
+            Assert.True(Area.CalculateArea(noisy, region));
+            Assert.Equal(0.1, region.dbCorrArea, 2);
+            region.wQBaselineType = QBaselineTypes.NoBaseline;
+            region.wQRegionType = QRegionTypes.QPPNoise;
+            Assert.True(Area.CalculateArea(noisy, region));
+            Assert.Equal(1.19, region.dbCorrArea, 9);
+        }
+
+        [Fact]
         public void AFittedBaselineNeedsARegionOnTheAxis()
         {
             QRegionInfo region = new QRegionInfo();
