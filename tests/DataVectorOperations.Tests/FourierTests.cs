@@ -2,18 +2,12 @@ using System;
 using BasicMathOperations;
 using DataVectorInterfaces;
 using NorleriaDefines;
-using ParamObj;
 using Xunit;
 
 namespace DataVectorOperations.Tests
 {
     public class FourierTests
     {
-        private static ParamObject Info(IDataVector Vector)
-        {
-            return (ParamObject)((IParamObjectList)Vector).GetParamObjectByName("DataContainers.SpectralInfo");
-        }
-
         // 1024 points with the centre burst at point 300: a cosine of 100 cycles per 1024 points.
         private static IDataVector Interferogram()
         {
@@ -65,8 +59,8 @@ namespace DataVectorOperations.Tests
         {
             // 400 to 4000 cm-1 in steps of 2; the folding frequency is 15798 / 2 = 7899.
             IDataVector vector = Spectra.Make(1801, 400, 4000, x => x);
-            Info(vector).SetByName("LaserFrequency", 15798f);
-            Info(vector).SetByName("SampleSpacing", 2f);
+            Spectra.Info(vector).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(vector).SetByName("SampleSpacing", 2f);
             double start = 3000, end = 500;
 
             Assert.Equal(1251, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
@@ -74,8 +68,8 @@ namespace DataVectorOperations.Tests
 
             // 12000 to 14000 fold onto 3798 to 1798, read in reverse.
             vector = Spectra.Make(1801, 400, 4000, x => x);
-            Info(vector).SetByName("LaserFrequency", 15798f);
-            Info(vector).SetByName("SampleSpacing", 2f);
+            Spectra.Info(vector).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(vector).SetByName("SampleSpacing", 2f);
             start = 12000;
             end = 14000;
             Assert.Equal(1001, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
@@ -85,7 +79,7 @@ namespace DataVectorOperations.Tests
 
             start = -1;
             Assert.Equal(0, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
-            Info(vector).SetByName("SampleSpacing", 0f);
+            Spectra.Info(vector).SetByName("SampleSpacing", 0f);
             start = 12000;
             Assert.Equal(0, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
         }
@@ -96,23 +90,23 @@ namespace DataVectorOperations.Tests
             IDataVector raw = Spectra.Make(11, 100, 120, x => 0);
             IVectorAxis yAxis = null;
             raw.GetAxisByType(DimensionTypes.YAxis, ref yAxis);
-            Info(raw).SetByName("FinalPeakPos", 60u);
-            Info(raw).SetByName("InterpolatedPeak", 30f);
+            Spectra.Info(raw).SetByName("FinalPeakPos", 60u);
+            Spectra.Info(raw).SetByName("InterpolatedPeak", 30f);
 
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, 5));
-            Assert.Equal(60u, Info(raw).GetByName("FinalPeakPos"));
+            Assert.Equal(60u, Spectra.Info(raw).GetByName("FinalPeakPos"));
 
             yAxis.AxisUnit = VectorUnits.VectorUnitType.DigitizerUnits;
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, 5));
-            Assert.Equal(50u, Info(raw).GetByName("FinalPeakPos"));
-            Assert.Equal(25f, Info(raw).GetByName("InterpolatedPeak"));
+            Assert.Equal(50u, Spectra.Info(raw).GetByName("FinalPeakPos"));
+            Assert.Equal(25f, Spectra.Info(raw).GetByName("InterpolatedPeak"));
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, false, true, 5));
-            Assert.Equal(60u, Info(raw).GetByName("FinalPeakPos"));
+            Assert.Equal(60u, Spectra.Info(raw).GetByName("FinalPeakPos"));
 
-            Info(raw).SetByName("PhysicalPeakPos", 40u);
-            Info(raw).SetByName("ZPDPos", 20u);
+            Spectra.Info(raw).SetByName("PhysicalPeakPos", 40u);
+            Spectra.Info(raw).SetByName("ZPDPos", 20u);
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, false, true, 2));
-            Assert.Equal(new object[] { 44u, 22u }, new[] { Info(raw).GetByName("PhysicalPeakPos"), Info(raw).GetByName("ZPDPos") });
+            Assert.Equal(new object[] { 44u, 22u }, new[] { Spectra.Info(raw).GetByName("PhysicalPeakPos"), Spectra.Info(raw).GetByName("ZPDPos") });
             Assert.False(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, -1));
         }
 
@@ -122,31 +116,31 @@ namespace DataVectorOperations.Tests
             // On a grid of 15798 / 8192 cm-1, a band at 1000 cm-1 in %T keeps its place and unit.
             double step = 15798.0 / 8192;
             IDataVector vector = Spectra.Make(1001, 400 * step, 1400 * step, x => 100 * Math.Pow(10, -Spectra.Gaussian(x, 1000, 20, 1)), AxisTypes.PercentTransmittance);
-            Info(vector).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(vector).SetByName("LaserFrequency", 15798f);
             double start, end;
 
             Assert.True(AdvancedOperations.PreAccordianSpectrum(vector));
             Assert.True(AdvancedOperations.AccordianSpectrum(vector, 15798 * 1.001, true));
-            Assert.Equal(15798 * 1.001, (float)Info(vector).GetByName("LaserFrequency"), 1);
+            Assert.Equal(15798 * 1.001, (float)Spectra.Info(vector).GetByName("LaserFrequency"), 1);
             Assert.Equal(AxisTypes.PercentTransmittance, VectorTools.YAxisType(vector));
             VectorTools.XDataRange(vector, out start, out end);
             Assert.Equal(400 * step * 1.001, start, 3);
-            Assert.Equal(10, YAt(vector, 1000), 1);
-            Assert.Equal(100, YAt(vector, 800), 3);
+            Assert.Equal(10, Spectra.YAt(vector, 1000), 1);
+            Assert.Equal(100, Spectra.YAt(vector, 800), 3);
 
             IDataVector other = Spectra.Make(1001, 400, 1400, x => Spectra.Gaussian(x, 1000, 20, 1));
             Assert.True(FourierProcess.AccordianSpectrum(other, 15798, 15798 * 1.001, true));
             VectorTools.XDataRange(other, out start, out end);
             Assert.Equal(1400 * 1.001, end, 3);
-            Assert.Equal(1, YAt(other, 1000), 3);
+            Assert.Equal(1, Spectra.YAt(other, 1000), 3);
             Assert.Equal(AxisTypes.Absorbance, VectorTools.YAxisType(other));
 
             // A descending axis, or one off the laser grid, is refused rather than looped on.
             IDataVector descending = Spectra.Make(1001, 1400 * step, 400 * step, x => 1);
-            Info(descending).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(descending).SetByName("LaserFrequency", 15798f);
             Assert.False(AdvancedOperations.PreAccordianSpectrum(descending));
             IDataVector offGrid = Spectra.Make(1001, 400, 1900, x => 1);
-            Info(offGrid).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(offGrid).SetByName("LaserFrequency", 15798f);
             Assert.False(AdvancedOperations.PreAccordianSpectrum(offGrid));
         }
 
@@ -159,33 +153,26 @@ namespace DataVectorOperations.Tests
 
             IDataVector reference = Spectra.Make(1801, 400, 4000, x => co2(x) + water(x) + Spectra.Gaussian(x, 1000, 10, 1));
             IDataVector sample = Spectra.Make(1801, 400, 4000, x => sampleBand(x) + 0.5 * co2(x) + 0.3 * water(x));
-            Info(reference).SetByName("LaserFrequency", 15798f);
-            Info(sample).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(reference).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(sample).SetByName("LaserFrequency", 15798f);
             sample.Title = "sample";
 
             IDataVector co2Only;
             Assert.True(AdvancedOperations.GenerateCO2ReferenceSpectrum(reference, out co2Only));
-            Assert.Equal(0, YAt(co2Only, 1000), 6);
-            Assert.Equal(1, YAt(co2Only, 2350), 6);
+            Assert.Equal(0, Spectra.YAt(co2Only, 1000), 6);
+            Assert.Equal(1, Spectra.YAt(co2Only, 2350), 6);
 
             Assert.True(AdvancedOperations.CO2Correction(sample, reference, false));
             Assert.Equal("sample CO2 Corrected", sample.Title);
-            Assert.Equal(0, YAt(sample, 2350), 6);
-            Assert.Equal(0.3, YAt(sample, 3700), 6);
+            Assert.Equal(0, Spectra.YAt(sample, 2350), 6);
+            Assert.Equal(0.3, Spectra.YAt(sample, 3700), 6);
             Assert.True(AdvancedOperations.H2OCorrection(sample, reference, false));
-            Assert.Equal(0, YAt(sample, 3700), 6);
+            Assert.Equal(0, Spectra.YAt(sample, 3700), 6);
             for (double x = 400; x <= 4000; x += 50)
-                Assert.Equal(sampleBand(x), YAt(sample, x), 6);
+                Assert.Equal(sampleBand(x), Spectra.YAt(sample, x), 6);
 
             Assert.False(AdvancedOperations.CO2Correction(sample, reference, true));
             Assert.False(AdvancedOperations.CO2Correction(sample, null, false));
-        }
-
-        private static double YAt(IDataVector Vector, double X)
-        {
-            double value;
-            Assert.True(VectorTools.ExtractElement(Vector, X, out value));
-            return value;
         }
     }
 }

@@ -18,9 +18,9 @@ namespace DataVectorOperations.Tests
             double[] original = (double[])Spectra.Y(line).Clone();
 
             Assert.True(VectorOperations.Smooth(line, 7));
-            Assert.Equal(original, Spectra.Y(line), new Close(1e-9));
+            Assert.Equal(original, Spectra.Y(line), new Spectra.Close(1e-9));
             Assert.True(VectorOperations.Smooth(line, 5, 1, false));
-            Assert.Equal(original, Spectra.Y(line), new Close(1e-9));
+            Assert.Equal(original, Spectra.Y(line), new Spectra.Close(1e-9));
 
             IDataVector derivative = Spectra.Make(101, 1100, 1000, x => 3 * x);
             Assert.True(VectorOperations.Derivative(derivative, 1, 7, 2));
@@ -174,14 +174,6 @@ namespace DataVectorOperations.Tests
 
             Assert.True(Area.PkCutonCalc(band, 50, 1600, 1700, out cuton));
             Assert.InRange(cuton, 1688, 1690);
-        }
-
-        private class Close : IEqualityComparer<double>
-        {
-            private readonly double tolerance;
-            public Close(double Tolerance) { tolerance = Tolerance; }
-            public bool Equals(double A, double B) { return Math.Abs(A - B) < tolerance; }
-            public int GetHashCode(double Value) { return 0; }
         }
     }
 }

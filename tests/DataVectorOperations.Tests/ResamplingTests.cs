@@ -13,13 +13,6 @@ namespace DataVectorOperations.Tests
             return Math.Sin(X / 40);
         }
 
-        private static double YAt(IDataVector Vector, double X)
-        {
-            double value;
-            Assert.True(VectorTools.ExtractElement(Vector, X, out value));
-            return value;
-        }
-
         [Fact]
         public void ResamplingKeepsTheCurveOnTheNewGrid()
         {
@@ -30,23 +23,23 @@ namespace DataVectorOperations.Tests
             VectorTools.XDataRange(finer, out start, out end);
             Assert.Equal(new[] { 1100.0, 1300 }, new[] { start, end });
             Assert.Equal(1, VectorTools.GetDataSpacing(finer), 9);
-            Assert.Equal(Curve(1151), YAt(finer, 1151), 4);
+            Assert.Equal(Curve(1151), Spectra.YAt(finer, 1151), 4);
 
             IDataVector coarser = DataResolveOperations.InterpDeresolve(vector, 1000, 1400, 4);
             Assert.Equal(4, VectorTools.GetDataSpacing(coarser), 9);
-            Assert.Equal(Curve(1200), YAt(coarser, 1200), 9);
+            Assert.Equal(Curve(1200), Spectra.YAt(coarser, 1200), 9);
 
             IDataVector spline = DataResolveOperations.Interpolate(vector, 1001, 1101, 0.5);
             VectorTools.XDataRange(spline, out start, out end);
             Assert.Equal(new[] { 1001.0, 1101 }, new[] { start, end });
-            Assert.Equal(Curve(1050.5), YAt(spline, 1050.5), 5);
+            Assert.Equal(Curve(1050.5), Spectra.YAt(spline, 1050.5), 5);
             Assert.Null(DataResolveOperations.Interpolate(vector, 1001, 1001.2, 0.5));
 
             IDataVector shifted = DataResolveOperations.ShiftXAxis(vector, 10);
             VectorTools.XDataRange(shifted, out start, out end);
             Assert.Equal(new[] { 1000.0, 1400 }, new[] { start, end });
-            Assert.Equal(Curve(1190), YAt(shifted, 1200), 6);
-            Assert.Equal(Curve(1000), YAt(shifted, 1004), 6);
+            Assert.Equal(Curve(1190), Spectra.YAt(shifted, 1200), 6);
+            Assert.Equal(Curve(1000), Spectra.YAt(shifted, 1004), 6);
         }
 
         [Fact]
@@ -60,7 +53,7 @@ namespace DataVectorOperations.Tests
             IDataVector even = new SpaceDataEvenly().InterpolateXY(pairs, 1100, 1300, 0.5, true);
             Assert.False(VectorTools.IsImplicitData(even, DimensionTypes.XAxis));
             Assert.Equal(401, Spectra.Y(even).Length);
-            Assert.Equal(Curve(1150.5), YAt(even, 1150.5), 5);
+            Assert.Equal(Curve(1150.5), Spectra.YAt(even, 1150.5), 5);
 
             IDataVector implicitEven = new SpaceDataEvenly().InterpolateXY(pairs, 1100, 1300, 401, false);
             Assert.True(VectorTools.IsImplicitData(implicitEven, DimensionTypes.XAxis));
@@ -76,24 +69,22 @@ namespace DataVectorOperations.Tests
             IDataVector vector = Spectra.Make(1501, 500, 2000, x => x / 1000);
             Assert.True(VectorConversions.ConvertToNanometers(vector, 10));
             Assert.Equal(AxisTypes.WaveLengthNM, VectorConversions.GetDataVectorXAxisType(vector));
-            Assert.Equal(1, YAt(vector, 10000), 6);
-            Assert.Equal(2, YAt(vector, 5000), 6);
+            Assert.Equal(1, Spectra.YAt(vector, 10000), 6);
+            Assert.Equal(2, Spectra.YAt(vector, 5000), 6);
 
             Assert.True(VectorConversions.ConvertToMicrometers(vector, 0.01));
             Assert.Equal(AxisTypes.WaveLengthMicrons, VectorConversions.GetDataVectorXAxisType(vector));
-            Assert.Equal(1, YAt(vector, 10), 6);
+            Assert.Equal(1, Spectra.YAt(vector, 10), 6);
 
-            ((IParamObjectList)vector).GetParamObjectByName("DataContainers.SpectralInfo");
-            ParamObject info = (ParamObject)((IParamObjectList)vector).GetParamObjectByName("DataContainers.SpectralInfo");
-            info.SetByName("LaserFrequency", 16384f);
+            Spectra.Info(vector).SetByName("LaserFrequency", 16384f);
             Assert.True(VectorConversions.ConvertToWaveNumbers(vector, 2));
             Assert.Equal(AxisTypes.WaveNumber, VectorConversions.GetDataVectorXAxisType(vector));
             Assert.Equal(2, VectorTools.GetDataSpacing(vector), 4);
-            Assert.Equal(1, YAt(vector, 1000), 4);
+            Assert.Equal(1, Spectra.YAt(vector, 1000), 4);
 
             IDataVector micrometres = Spectra.Make(1501, 500, 2000, x => x / 1000);
             Assert.True(VectorConversions.ConvertToMicrometers(micrometres, 0.01));
-            Assert.Equal(1, YAt(micrometres, 10), 6);
+            Assert.Equal(1, Spectra.YAt(micrometres, 10), 6);
             Assert.False(VectorConversions.ConvertFromWaveNumberToWavelengthNM(micrometres, 10));
         }
 
@@ -101,7 +92,7 @@ namespace DataVectorOperations.Tests
         public void RamanShiftIsCountedFromTheLaserLine()
         {
             IDataVector scattered = Spectra.Make(11, 9000, 9400, x => x, AxisTypes.RamanIntensity);
-            ParamObject info = (ParamObject)((IParamObjectList)scattered).GetParamObjectByName("DataContainers.SpectralInfo");
+            ParamObject info = Spectra.Info(scattered);
 
             Assert.False(VectorConversions.ConvertFromWaveNumberToRamanShift(scattered));
             info.SetByName("RamanLaserFrequency", 9398.5);

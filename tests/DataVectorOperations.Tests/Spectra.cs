@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using DataVectorInterfaces;
 using DataVectorBaseItems;
+using ParamObj;
+using Xunit;
 
 namespace DataVectorOperations.Tests
 {
@@ -48,10 +51,36 @@ namespace DataVectorOperations.Tests
             return data;
         }
 
+        /// <summary>
+        /// The Y value at the point nearest X, which must lie on the axis.
+        /// </summary>
+        public static double YAt(IDataVector Vector, double X)
+        {
+            double value;
+            Assert.True(VectorTools.ExtractElement(Vector, X, out value));
+            return value;
+        }
+
+        public static ParamObject Info(IDataVector Vector)
+        {
+            return (ParamObject)((IParamObjectList)Vector).GetParamObjectByName("DataContainers.SpectralInfo");
+        }
+
         public static double Gaussian(double X, double Centre, double Sigma, double Height)
         {
             double offset = (X - Centre) / Sigma;
             return Height * Math.Exp(-0.5 * offset * offset);
+        }
+
+        /// <summary>
+        /// Compares values to within a tolerance.
+        /// </summary>
+        public class Close : IEqualityComparer<double>
+        {
+            private readonly double tolerance;
+            public Close(double Tolerance) { tolerance = Tolerance; }
+            public bool Equals(double A, double B) { return Math.Abs(A - B) < tolerance; }
+            public int GetHashCode(double Value) { return 0; }
         }
     }
 }

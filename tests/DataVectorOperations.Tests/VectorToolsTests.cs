@@ -147,7 +147,7 @@ namespace DataVectorOperations.Tests
             Assert.Equal(1801, Spectra.Y(vector).Length);
 
             Assert.True(VectorOperations.Truncate(vector, 1000, 1010));
-            Assert.Equal(new[] { 1.01, 1.008, 1.006, 1.004, 1.002, 1.0 }, Spectra.Y(vector), new Tolerance());
+            Assert.Equal(new[] { 1.01, 1.008, 1.006, 1.004, 1.002, 1.0 }, Spectra.Y(vector), new Spectra.Close(1e-9));
 
             // SetLimits works on an ascending axis; extending past the data repeats the edge values.
             vector = Spectra.Make(6, 1000, 1010, x => x / 1000);
@@ -158,7 +158,7 @@ namespace DataVectorOperations.Tests
             Assert.Equal(1004, xAxis.First);
             Assert.Equal(1020, xAxis.Last);
             Assert.Equal(9, numPoints);
-            Assert.Equal(new[] { 1.004, 1.006, 1.008, 1.01, 1.01, 1.01, 1.01, 1.01, 1.01 }, Spectra.Y(vector), new Tolerance());
+            Assert.Equal(new[] { 1.004, 1.006, 1.008, 1.01, 1.01, 1.01, 1.01, 1.01, 1.01 }, Spectra.Y(vector), new Spectra.Close(1e-9));
 
             start = 999.5;
             end = 1030;
@@ -203,12 +203,6 @@ namespace DataVectorOperations.Tests
             Assert.True(VectorTools.ResetNans(vector, starts, ends));
             Assert.True(double.IsNaN(yData[100]) && double.IsNaN(yData[101]) && double.IsNaN(yData[102]));
             Assert.False(double.IsNaN(yData[99]) || double.IsNaN(yData[103]));
-        }
-
-        private class Tolerance : IEqualityComparer<double>
-        {
-            public bool Equals(double A, double B) { return Math.Abs(A - B) < 1e-9; }
-            public int GetHashCode(double Value) { return 0; }
         }
     }
 }
