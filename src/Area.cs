@@ -2047,7 +2047,7 @@ namespace DataVectorOperations
 
 								        // store away the old last value and calculate the new value
 								        height1 = height2;
-								        height2 = val - xout;
+								        height2 = PeaksUp ? val - xout : xout - val;
 
 								        // The walk stops at the first point below the threshold.
 								        // If it reaches the array end without one, the side stays
@@ -2106,7 +2106,7 @@ namespace DataVectorOperations
 								        }
 
 								        height1 = height2;
-								        height2 = val - xout;
+								        height2 = PeaksUp ? val - xout : xout - val;
 
 								        if( height2 < threshold )
 								        {
@@ -2139,7 +2139,7 @@ namespace DataVectorOperations
                                         xout = b + m * (leftPrev - xOffset);
                                         xout += a2 * (leftPrev - xOffset) * (leftPrev - xOffset);
 							        }
-							        height2 = val - xout;
+							        height2 = PeaksUp ? val - xout : xout - val;
 
 							        // now calculate the moment and weight of the left edge
 							        double sumMoment = (leftPrev - leftCross) / xSpacing * ((height2 + threshold) / 2.0 - threshold) * ((leftPrev + leftCross) / 2.0);
@@ -2162,6 +2162,8 @@ namespace DataVectorOperations
                                             // now convert this value back to a baselined value
                                             heightNew = aYPtArr[i] - b - m * (xMid - xOffset);
                                             heightNew -= a2 * (xMid - xOffset) * (xMid - xOffset);
+                                            if (!PeaksUp)
+                                                heightNew = -heightNew;
 
                                             if (!bHavePrev)
                                                 bHavePrev = true;
@@ -2186,7 +2188,7 @@ namespace DataVectorOperations
                                         xout += a2 * (rightPrev - xOffset) * (rightPrev - xOffset);
 							        }
 
-							        height2 = val - xout;
+							        height2 = PeaksUp ? val - xout : xout - val;
 
 							        sumMoment += (rightCross - rightPrev) / xSpacing * ((threshold + height2) / 2.0 - threshold) * ((rightCross + rightPrev) / 2.0);
 							        sumWeight += (rightCross - rightPrev) / xSpacing * ((threshold + height2) / 2.0 - threshold);
@@ -3221,7 +3223,7 @@ namespace DataVectorOperations
                     dbThreshold = QRegionObj.dbPercentThreshold/100.0;
 
 					// Half-maximum types ignore the given percentage and always use 0.5.
-					if( QRegionObj.wQRegionType == QRegionTypes.QFWHM || QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute || QRegionObj.wQRegionType == QRegionTypes.QFWHM_Y || QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute_Y )
+					if( QRegionObj.wQRegionType == QRegionTypes.QFWHM || QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute || QRegionObj.wQRegionType == QRegionTypes.QFWHM_Y || QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute_Y || QRegionObj.wQRegionType == QRegionTypes.QFWHMFromZero )
 						dbThreshold = 0.5;		// half max is 0.5*max
 
 					// Clamping to 1–99.9 % keeps the threshold strictly between the bottom and the
@@ -3231,8 +3233,8 @@ namespace DataVectorOperations
 					else if( dbThreshold > (0.999))
 						dbThreshold = 0.999;		// clamp to 99.9%
 
-                    // Absolute width types measure raw Y with no offset or sign flip.
-                    if (QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute || QRegionObj.wQRegionType == QRegionTypes.QXXHAbsolute || QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute_Y || QRegionObj.wQRegionType == QRegionTypes.QXXHAbsolute_Y)
+                    // Without a baseline, absolute width types measure raw Y with no offset or sign flip.
+                    if ((QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute || QRegionObj.wQRegionType == QRegionTypes.QXXHAbsolute || QRegionObj.wQRegionType == QRegionTypes.QFWHMAbsolute_Y || QRegionObj.wQRegionType == QRegionTypes.QXXHAbsolute_Y) && QRegionObj.wQBaselineType == QBaselineTypes.NoBaseline)
                     {
                         dbDefaultData = 0.0;
                         PeaksUp = true;
@@ -3375,11 +3377,9 @@ namespace DataVectorOperations
                                 }
                                 else
                                 {
-                                    // On an implicit axis the neighbours are taken one X unit away
-                                    // rather than one spacing away.
-                                    height1m[0] = tmpxAxis.First + xSpacing * nMaxLoc - 1;
+                                    height1m[0] = tmpxAxis.First + xSpacing * (nMaxLoc - 1);
                                     height1m[1] = tmpxAxis.First + xSpacing * nMaxLoc;
-                                    height1m[2] = tmpxAxis.First + xSpacing * nMaxLoc + 1;
+                                    height1m[2] = tmpxAxis.First + xSpacing * (nMaxLoc + 1);
                                 }
 
                                 I_X0 = height1m[0];
@@ -3884,9 +3884,9 @@ namespace DataVectorOperations
                                     }
                                     else
                                     {
-                                        height1m[0] = tmpxAxis.First + xSpacing * nPeakLoc - 1;
+                                        height1m[0] = tmpxAxis.First + xSpacing * (nPeakLoc - 1);
                                         height1m[1] = tmpxAxis.First + xSpacing * nPeakLoc;
-                                        height1m[2] = tmpxAxis.First + xSpacing * nPeakLoc + 1;
+                                        height1m[2] = tmpxAxis.First + xSpacing * (nPeakLoc + 1);
                                     }
 
                                     I_X0 = height1m[0];
@@ -4343,6 +4343,7 @@ namespace DataVectorOperations
 					// dropped.
 					switch( QRegionObj.wQRegionType )
 					{
+						case QRegionTypes.QHeightAbsolute:
 						case QRegionTypes.QAveRegionHeightAbsolute:
 						case QRegionTypes.QHeightToDataPointAbsolute:
 						case QRegionTypes.QMinRegionHeightAbsolute:

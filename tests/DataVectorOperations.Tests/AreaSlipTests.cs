@@ -22,6 +22,11 @@ namespace DataVectorOperations.Tests
             Assert.Equal(1, height, 9);
             Assert.True(Area.HeightCalc(band, 1700.3, 1800, 1600, out height));
             Assert.Equal(1 - Math.Pow(0.3 / 20, 2), height, 9);
+
+            // With no baseline, the height of a %T band is its own value.
+            IDataVector dip = Spectra.Make(3601, 4000, 400, x => 90 - Spectra.Gaussian(x, 1700.3, 10, 40), AxisTypes.PercentTransmittance);
+            Assert.True(Area.InterpHeightCalc(dip, 1700.3, -1, -1, out height));
+            Assert.Equal(50, height, 1);
         }
 
         [Fact]
@@ -41,6 +46,18 @@ namespace DataVectorOperations.Tests
 
             Assert.True(Area.CalculateArea(band, region));
             Assert.Equal(1700, region.dbCorrArea, 6);
+
+            // A %T dip, its baseline averaged on each side.
+            IDataVector dip = Spectra.Make(2001, 2000, 1000, x => 90 - 0.005 * (x - 1000) - Spectra.Gaussian(x, 1250, 10, 20), AxisTypes.PercentTransmittance);
+            region.wQBaselineType = QBaselineTypes.AveInRange;
+            region.dbQ1SBase = 1190;
+            region.dbQ1EBase = 1200;
+            region.dbQ2SBase = 1300;
+            region.dbQ2EBase = 1310;
+            region.dbQSRegion = 1200;
+            region.dbQERegion = 1300;
+            Assert.True(Area.CalculateArea(dip, region));
+            Assert.Equal(1250, region.dbCorrArea, 3);
         }
 
         [Fact]

@@ -68,6 +68,47 @@ namespace DataVectorOperations.Tests
             Assert.Equal(23.548, width, 0);
             Assert.True(Area.PkWidthCalc(band, -50, 1750, 1650, out width));
             Assert.Equal(23.548, width, 0);
+
+            // A %T dip measured above a drawn baseline.
+            IDataVector dip = Spectra.Make(3601, 4000, 400, x => 90 - Spectra.Gaussian(x, 1700.3, 10, 40), AxisTypes.PercentTransmittance);
+            Assert.True(Area.PkWidthCalc(dip, -50, 1750, 1650, out width));
+            Assert.Equal(23.548, width, 0);
+        }
+
+        private static QRegionInfo FixedPointRegion(QRegionTypes Type, double Start, double End, double Base1, double Base2, double Percent)
+        {
+            QRegionInfo region = new QRegionInfo();
+            region.wQRegionType = Type;
+            region.wQCalculationType = QCalculationTypes.QCorrected;
+            region.wQBaselineType = QBaselineTypes.FixedPoints;
+            region.wQBasePts = 2;
+            region.dbQ1SBase = region.dbQ1EBase = Base1;
+            region.dbQ2SBase = region.dbQ2EBase = Base2;
+            region.dbQSRegion = Start;
+            region.dbQERegion = End;
+            region.dbPercentThreshold = Percent;
+            return region;
+        }
+
+        [Fact]
+        public void WidthsFromZeroAreTakenAtTheirHeightBetweenGridNeighbours()
+        {
+            IDataVector band = Spectra.Make(2001, 1000, 2000, x => 0.2 + 0.0005 * (x - 1000) + Spectra.Gaussian(x, 1250, 10, 1));
+            QRegionInfo region = FixedPointRegion(QRegionTypes.QFWHMFromZero, 1200, 1300, 1200, 1300, 0);
+            Assert.True(Area.CalculateArea(band, region));
+            Assert.Equal(23.548, region.dbCorrArea, 2);
+
+            // Off-centre apex: the three-point fit needs the neighbours one spacing away.
+            Func<double, double> offGrid = x => 0.1 + 0.05 * (x - 100) + Spectra.Gaussian(x, 200.6, 6, 1);
+            foreach (IDataVector vector in new[] { Spectra.Make(101, 100, 300, offGrid), Spectra.Make(201, 300, 100, offGrid) })
+            {
+                region = FixedPointRegion(QRegionTypes.QFWHMFromZero, 170, 232, 170, 232, 0);
+                Assert.True(Area.CalculateArea(vector, region));
+                Assert.Equal(14.129, region.dbCorrArea, new Spectra.Close(0.05));
+                region = FixedPointRegion(QRegionTypes.QPctXXFromZero, 170, 204, 170, 232, 50);
+                Assert.True(Area.CalculateArea(vector, region));
+                Assert.Equal(193.536, region.dbCorrArea, new Spectra.Close(0.05));
+            }
         }
 
         [Fact]
