@@ -390,21 +390,18 @@ namespace DataVectorOperations
                             continue;
                     }
 
-                    // With no match and out-of-range indices not allowed, Index keeps the caller's
-                    // value and the result is false.
+                    // With no match, Index snaps to the nearer end; the result is false unless
+                    // out-of-range indices are allowed.
                     if (!ReturnValue)
                     {
                         // Got to the end and no match.
-                        if (IndexBeyondTheEnd)
-                        {
-                            // The data may contain corrupt data at the ends
-                            if (Math.Abs(XPosition - XData[0]) < Math.Abs(XPosition - XData[NumElements - 1]))
-                                Index = 0;
-                            else
-                                Index = NumElements - 1;
+                        // The data may contain corrupt data at the ends
+                        if (Math.Abs(XPosition - XData[0]) < Math.Abs(XPosition - XData[NumElements - 1]))
+                            Index = 0;
+                        else
+                            Index = NumElements - 1;
 
-                            ReturnValue = true;
-                        }
+                        ReturnValue = IndexBeyondTheEnd;
                     }
                 }
                 else if ((NumElements > 0) && (BasicMathTools.Compare(XPosition, XData[0], (double)0.0001)))
@@ -466,13 +463,6 @@ namespace DataVectorOperations
 
                 if ((LeftIndex >= 0) && (LeftIndex < NumElements))
                     ReturnValue = true;
-                else
-                {
-                    // For an implicit axis, an index outside the data still returns true for any
-                    // position except exactly 0 and exactly -1000.
-                    if ((XPosition != 0) && (XPosition != -1000))
-                        ReturnValue = true;
-                }
             }
             else
             {
@@ -813,13 +803,13 @@ namespace DataVectorOperations
 
             if (Axis1.ImplicitData == Axis2.ImplicitData)
             {
-                // Implicit axes are judged by spacing alone, within 0.001, so two grids offset
-                // from each other still pass here.
+                // Implicit axes match when their spacing and First agree within 0.001 and their
+                // counts are equal.
                 if (Axis1.ImplicitData)
                 {
                     D1 = GetDataSpacing(DataVector1);
                     D2 = GetDataSpacing(DataVector2);
-                    ReturnValue = (BasicMathTools.Compare(D1, D2, (double)0.001));
+                    ReturnValue = (BasicMathTools.Compare(D1, D2, (double)0.001)) && BasicMathTools.Compare(Axis1.First, Axis2.First, (double)0.001) && (Axis1.NumPopulatedElements == Axis2.NumPopulatedElements);
                 }
                 else
                 {
@@ -1570,6 +1560,9 @@ namespace DataVectorOperations
                 A = XStart;
                 B = XEnd;
                 BasicMathTools.OrderValues(ref A, ref B);
+                // On a descending axis the front limit is the higher one.
+                if (XAxis.First > XAxis.Last)
+                    BasicMathTools.OrderValues(ref B, ref A);
                 Spacing = XAxis.Spacing * Border;
 
                 XAxis.PositionToIndex(A, ref LeftIndex);
@@ -1578,10 +1571,10 @@ namespace DataVectorOperations
                 Test = Math.Abs(Test);
                 if (Test < Spacing)
                     Test = Spacing;
-                // If the nearest grid point lies above the start by more than the slack, the start
-                // steps one point lower. The trimmed range then still includes the requested
+                // If the nearest grid point lies inside the start by more than the slack, the start
+                // steps one point outward. The trimmed range then still includes the requested
                 // start.
-                if ((dCalcX - A) > Test)
+                if ((dCalcX - A) * Math.Sign(XAxis.Spacing) > Test)
                 {
                     LeftIndex--;
                     XAxis.IndexToPosition(LeftIndex, ref A);
@@ -1628,9 +1621,9 @@ namespace DataVectorOperations
                     Test = Math.Abs(Test);
                     if (Test < Spacing)
                         Test = Spacing;
-                    // If the nearest grid point lies below the end by more than the slack, the end
-                    // steps one point higher.
-                    if ((dCalcX - B) < -Test)
+                    // If the nearest grid point lies inside the end by more than the slack, the end
+                    // steps one point outward.
+                    if ((dCalcX - B) * Math.Sign(XAxis.Spacing) < -Test)
                     {
                         RightIndex++;
                         XAxis.IndexToPosition(RightIndex, ref B);
@@ -1726,6 +1719,9 @@ namespace DataVectorOperations
                 A = XStart;
                 B = XEnd;
                 BasicMathTools.OrderValues(ref A, ref B);
+                // On a descending axis the front limit is the higher one.
+                if (XAxis.First > XAxis.Last)
+                    BasicMathTools.OrderValues(ref B, ref A);
                 Spacing = XAxis.Spacing * Border;
 
                 // Here the index may fall outside the data, and a negative value drives the
@@ -1736,7 +1732,7 @@ namespace DataVectorOperations
                 Test = Math.Abs(Test);
                 if (Test < Spacing)
                     Test = Spacing;
-                if ((dCalcX - A) > Test)
+                if ((dCalcX - A) * Math.Sign(XAxis.Spacing) > Test)
                 {
                     LeftIndex--;
                     XAxis.IndexToPositionImplicitExtend(LeftIndex, ref A);
@@ -1776,7 +1772,7 @@ namespace DataVectorOperations
                     Test = Math.Abs(Test);
                     if (Test < Spacing)
                         Test = Spacing;
-                    if ((dCalcX - B) < -Test)
+                    if ((dCalcX - B) * Math.Sign(XAxis.Spacing) < -Test)
                     {
                         RightIndex++;
                         XAxis.IndexToPositionImplicitExtend(RightIndex, ref B);
@@ -2226,10 +2222,9 @@ namespace DataVectorOperations
                             NewRightValue = NewLeftValue;
 
                         // Each filled point steps from the left value toward the right value by
-                        // (right - left) / (gap + 2). For example, left 1, right 4 and two NaNs
-                        // give a step of 0.75 and fills of 1.75 and 2.5, so the ramp stops short
-                        // of the right value.
-                        Average = (NewRightValue - NewLeftValue) / (NoteIndex + 2);
+                        // (right - left) / (gap + 1). For example, left 1, right 4 and two NaNs
+                        // give a step of 1 and fills of 2 and 3, on the straight line.
+                        Average = (NewRightValue - NewLeftValue) / (NoteIndex + 1);
 
                         for (Int32 j = 0; j < NoteIndex; ++j)
                         {

@@ -53,6 +53,8 @@ namespace DataVectorOperations.Tests
             Assert.True(VectorTools.IndexToXPosition(vector, 1100.5, ref position));
             Assert.Equal(1799, position);
             Assert.True(VectorTools.IsXPositionValid(vector, 1234));
+            Assert.False(VectorTools.IsXPositionValid(vector, 300));
+            Assert.False(VectorTools.IsXPositionValid(Spectra.Make(3601, 400, 4000, x => 0), 5000));
 
             // Past the data the index is clamped and the call fails, unless it may go beyond.
             Assert.False(VectorTools.XPositionToIndex(vector, 4010, ref index));
@@ -94,6 +96,17 @@ namespace DataVectorOperations.Tests
             Assert.False(VectorTools.ExtractElement(vector, 430, out value));
             Assert.True(VectorTools.ExtractElement(vector, 410, out value));
             Assert.Equal(410, value);
+
+            // Past the ends of an uneven axis the index snaps to the nearer end.
+            Assert.False(VectorTools.XPositionToIndex(vector, 430, ref index));
+            Assert.Equal(10, index);
+            vector = Spectra.MakeExplicit(7, 400, 406, x => 0);
+            double[] xData = null;
+            vector.GetDataByType(DimensionTypes.XAxis, ref xData);
+            new double[] { 400, 401, 403, 406, 410, 415, 421 }.CopyTo(xData, 0);
+            Assert.True(VectorOperations.Truncate(vector, 405, 500));
+            vector.GetDataByType(DimensionTypes.XAxis, ref xData);
+            Assert.Equal(new double[] { 406, 410, 415, 421 }, xData);
         }
 
         [Fact]
@@ -107,6 +120,7 @@ namespace DataVectorOperations.Tests
             Assert.False(VectorTools.AreVectorsSameRange(first, second));
             Assert.True(VectorTools.AreVectorsSameDataSpacing(first, second));
             Assert.True(VectorTools.AreVectorsSameXPositions(first, twin));
+            Assert.False(VectorTools.AreVectorsSameXPositions(first, second));
             Assert.True(VectorTools.IsOverlapped(first, second));
             Assert.False(VectorTools.IsOverlapped(first, Spectra.Make(11, 2000, 2100, x => 0)));
 
@@ -160,6 +174,20 @@ namespace DataVectorOperations.Tests
             Assert.Equal(9, numPoints);
             Assert.Equal(new[] { 1.004, 1.006, 1.008, 1.01, 1.01, 1.01, 1.01, 1.01, 1.01 }, Spectra.Y(vector), new Spectra.Close(1e-9));
 
+            // A descending vector comes out as the ascending one, in its own order.
+            IDataVector falling = Spectra.Make(6, 1010, 1000, x => x / 1000);
+            start = 1004;
+            end = 1020;
+            Assert.True(VectorTools.SetLimits(falling, ref start, ref end, true, out numPoints));
+            Assert.Equal(new[] { 9, 1020, 1004.0 }, new[] { numPoints, start, end });
+            Assert.Equal(new[] { 1.01, 1.01, 1.01, 1.01, 1.01, 1.01, 1.008, 1.006, 1.004 }, Spectra.Y(falling), new Spectra.Close(1e-9));
+            falling = Descending();
+            start = 1000;
+            end = 1010;
+            Assert.True(VectorTools.SetLimitsImplicitExtend(falling, ref start, ref end, false, out numPoints));
+            Assert.Equal(new[] { 6, 1010, 1000.0 }, new[] { numPoints, start, end });
+            Assert.Equal(1.01, Spectra.Y(falling)[0], 12);
+
             start = 999.5;
             end = 1030;
             Assert.True(VectorTools.SetLimitsImplicitExtend(vector, ref start, ref end, true, out numPoints));
@@ -199,6 +227,9 @@ namespace DataVectorOperations.Tests
             Assert.True(VectorTools.RemoveNans(yData));
             Assert.False(double.IsNaN(yData[101]));
             Assert.True(yData[101] < yData[99] && yData[101] > yData[103]);
+            double[] gap = { 1, double.NaN, double.NaN, 4 };
+            Assert.True(VectorTools.RemoveNans(gap));
+            Assert.Equal(new double[] { 1, 2, 3, 4 }, gap);
 
             Assert.True(VectorTools.ResetNans(vector, starts, ends));
             Assert.True(double.IsNaN(yData[100]) && double.IsNaN(yData[101]) && double.IsNaN(yData[102]));
