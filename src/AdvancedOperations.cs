@@ -291,7 +291,7 @@ namespace DataVectorOperations
             double XEnd = XVectorAxis.Last;
             int NoE = XVectorAxis.NumElements;
 
-            if (StartX > EndX)
+            if ((StartX > EndX) == (XStart < XEnd))
             {
                 tempD = StartX;
                 StartX = EndX;
@@ -301,17 +301,17 @@ namespace DataVectorOperations
             NoE2 = NN / 2;
             NN = (NoE2 * 2) + 1;
             // The range is pulled in by NoE2 points on each side so the nine-point averages below
-            // stay inside the array.
-            if (EndX > (XEnd - Stepped * NoE2))
+            // stay inside the array. Multiplying by Stepped compares along the axis's direction.
+            if ((EndX - (XEnd - Stepped * NoE2)) * Stepped > 0)
             {
                 EndX = XEnd - Stepped * NoE2;
             }
-            if (StartX < (XStart + Stepped * NoE2))
+            if ((StartX - (XStart + Stepped * NoE2)) * Stepped < 0)
             {
                 StartX = XStart + Stepped * NoE2;
             }
             // A range that is empty after clamping is not treated as an error.
-            if (StartX >= EndX)
+            if ((StartX - EndX) * Stepped >= 0)
             {
                 return true;
             }
@@ -359,7 +359,7 @@ namespace DataVectorOperations
                 // between them.
                 StartXV += Stepped * NoE2;
                 EndXV -= Stepped * NoE2;
-                if (StartX < EndX)
+                if ((StartX - EndX) * Stepped < 0)
                 {
                     bRet = StraightLineGenerate(Sample, StartXV, EndXV);
                 }
@@ -509,6 +509,9 @@ namespace DataVectorOperations
                     StartFreq = EndFreq;
                     EndFreq = tempD;
                 }
+                // On a descending axis the region runs from the higher frequency down.
+                if (XStart > XEnd)
+                    BasicMathTools.OrderValues(ref EndFreq, ref StartFreq);
                 // Out-of-range positions may map to negative or too-large indices; these are
                 // clamped to the array unless both ends fall on the same outside side, which gives
                 // an empty region.

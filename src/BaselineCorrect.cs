@@ -164,13 +164,15 @@ namespace DataVectorOperations
 
                 VectorTools.XPositionToIndex(DataVector, lPoints[0], ref startI);
                 VectorTools.XPositionToIndex(DataVector, lPoints[1], ref endI);
-                // Points may be given in either x order; the indices are swapped so the replaced
-                // span always runs forward.
+                // Points may be given in either x order; the indices and the points are swapped
+                // so the replaced span always runs forward.
                 if (startI>endI)
                 {
                     int temp = startI;
                     startI = endI;
                     endI = temp;
+                    Array.Reverse(lPoints);
+                    Array.Reverse(pPoints);
                 }
                 interpLength = endI - startI + 1;
                 retStatus = thisLinearInterpolation.LinearInterpolate(lPoints, pPoints, out resultXData, lPoints[0], lPoints[1], false, interpLength);

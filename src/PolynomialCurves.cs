@@ -74,6 +74,7 @@ namespace DataVectorOperations
             }
 
 
+            DataVector.EndObjectChange();
             return status;
         }
 
@@ -122,6 +123,7 @@ namespace DataVectorOperations
                 }
             }
 
+            DataVector.EndObjectChange();
             return status;
         }
 
@@ -176,6 +178,7 @@ namespace DataVectorOperations
                 }
             }
 
+            DataVector.EndObjectChange();
             return status;
         }
     }

@@ -82,6 +82,10 @@ namespace DataVectorOperations.Tests
             Assert.Equal("kept", result.Title);
             for (int i = 0; i <= 100; i += 10)
                 Assert.Equal(band(1000 + i), Spectra.Y(result)[i], 9);
+            points.Reverse();
+            Assert.True(new BaselineCorrect().DoBaselineCorrect(BaselineCorrectTypes.Linear, sample, points, result));
+            Assert.Equal(band(1000), Spectra.Y(result)[0], 9);
+            Assert.Equal(band(1090), Spectra.Y(result)[90], 9);
             Assert.False(new BaselineCorrect().DoBaselineCorrect(BaselineCorrectTypes.Poly, sample, points, result));
             Assert.False(new BaselineCorrect().DoBaselineCorrect(BaselineCorrectTypes.Linear, sample, new ArrayList { points[0] }, result));
 
@@ -114,6 +118,20 @@ namespace DataVectorOperations.Tests
             IDataVector bumped = Spectra.Make(41, 1000, 1040, x => x + (x > 1015 && x < 1025 ? 5 : 0));
             Assert.True(AdvancedOperations.AveragedStraightLineGenerate(bumped, 1010, 1030));
             Assert.Equal(1020, Spectra.Y(bumped)[20], 9);
+
+            // A descending vector comes out as the ascending one does.
+            IDataVector rising = Spectra.Make(41, 1000, 1040, x => (x - 1000) * (x - 1000));
+            IDataVector falling = Spectra.Make(41, 1040, 1000, x => (x - 1000) * (x - 1000));
+            start = 1009.6;
+            end = 1020.2;
+            Assert.Equal(11, AdvancedOperations.FrequencyRegionToIndexRegion(falling, ref start, ref end, out startIndex, out endIndex));
+            Assert.True(AdvancedOperations.StraightLineGenerate(falling, 1010, 1020));
+            Assert.Equal(250, Spectra.YAt(falling, 1015), 9);
+            falling = Spectra.Make(41, 1040, 1000, x => (x - 1000) * (x - 1000));
+            Assert.True(AdvancedOperations.AveragedStraightLineGenerate(rising, 1020, 1040));
+            Assert.True(AdvancedOperations.AveragedStraightLineGenerate(falling, 1020, 1040));
+            Assert.Equal(Spectra.YAt(rising, 1030), Spectra.YAt(falling, 1030), 9);
+            Assert.Equal(Spectra.YAt(rising, 1020), Spectra.YAt(falling, 1020), 9);
             start = 2000;
             end = 2100;
             Assert.Equal(0, AdvancedOperations.FrequencyRegionToIndexRegion(vector, ref start, ref end, out startIndex, out endIndex));
@@ -130,6 +148,12 @@ namespace DataVectorOperations.Tests
             Assert.True(curves.GenerateCurve(curve, coefficients, 2, 0, 201));
             Assert.Equal(201, Spectra.Y(curve).Length);
             Assert.Equal(1 + 2 + 3, Spectra.Y(curve)[100], 9);
+            // The curve's change is ended, so later operations refresh its range.
+            Assert.True(VectorOperations.Add(curve, 10));
+            IVectorAxis xAxis, yAxis;
+            VectorTools.GetPointers(curve, out xAxis, out yAxis);
+            Assert.Equal(27, yAxis.MaxValue, 9);
+            Assert.True(VectorOperations.Add(curve, -10));
             Assert.True(VectorOperations.PolyXGivenY(curve, 1 + 2 * 1.5 + 3 * 2.25, 1, out x));
             Assert.Equal(1.5, x, 3);
             Assert.False(VectorOperations.PolyXGivenY(curve, 100, 1, out x));
