@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 using NorleriaUtilities;
@@ -102,7 +103,7 @@ namespace DataVectorOperations
 
             if (DataVector != null)
             {
-                double CurrentSpacing = VectorTools.GetDataSpacing(DataVector);
+                double CurrentSpacing = Math.Abs(VectorTools.GetDataSpacing(DataVector));
 
                 returnVector = VectorTools.ExtractDataVector(DataVector, StartFreq, EndFreq);
                 if (returnVector == null)
@@ -176,12 +177,12 @@ namespace DataVectorOperations
                         int j = (int)(fStartFreq / CurrentSpacing + 0.2f);
                         if (BasicMathTools.IsOdd(j))
                         {
-                            fStartFreq += CurrentSpacing;
+                            fStartFreq += CurrentSpacing * Math.Sign(fEndFreq - fStartFreq);
                             offset++;
                         }
                         j = (int)(fEndFreq / CurrentSpacing + 0.2f);
                         if (BasicMathTools.IsOdd(j))
-                            fEndFreq -= CurrentSpacing;
+                            fEndFreq -= CurrentSpacing * Math.Sign(fEndFreq - fStartFreq);
                         returnVector.GetDataByType(DimensionTypes.Area, ref yData);
                         j = 0;
                         // Keeps every second sample, starting one later if the start frequency
@@ -341,6 +342,14 @@ namespace DataVectorOperations
                 sourceSpacing = (stopX - startX) / (yData.Length - 1);
 
             DataVector.CloneTo(ref intermediateController);
+            // A descending vector is shifted as the ascending one and turned back at the end.
+            bool                    descending = (sourceSpacing < 0);
+            if (descending)
+            {
+                VectorTools.Reverse(intermediateController);
+                VectorTools.XDataRange(intermediateController, out startX, out stopX);
+                sourceSpacing = -sourceSpacing;
+            }
             IVectorAxis             xAxis = null;
 
             intermediateController.GetAxisByType(DimensionTypes.AbscissaAxis, ref xAxis);
@@ -398,6 +407,8 @@ namespace DataVectorOperations
                     }
                 }
                 returnVector = DataResolveOperations.Interpolate(intermediateController, startX, stopX, sourceSpacing);
+                if (descending && (returnVector != null))
+                    VectorTools.Reverse(returnVector);
             }
             return returnVector;
         }

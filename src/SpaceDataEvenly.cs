@@ -112,9 +112,9 @@ namespace DataVectorOperations
 
         public IDataVector InterpolateXY(IDataVector DataVector, double StartFreq, double EndFreq, int DataPoints, bool ProduceExplicitXValues)
         {
-            // Divides by points minus 1.99 rather than minus 1, so the other overload's 1.99
-            // rounding returns about the requested count.
-            double              fEstimateDataSpacing = (EndFreq - StartFreq) / (DataPoints - 1.99);
+            // The spacing that puts DataPoints points from StartFreq to EndFreq; the other
+            // overload's 1.99 rounding gives back that count.
+            double              fEstimateDataSpacing = (EndFreq - StartFreq) / (DataPoints - 1);
 
             return InterpolateXY(DataVector, StartFreq, EndFreq, fEstimateDataSpacing, ProduceExplicitXValues);
         }

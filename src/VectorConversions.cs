@@ -477,6 +477,10 @@ namespace DataVectorOperations
 			{
 				return true;
 			}
+			if(dummyAxis.AxisUnit != (int) AxisTypes.WaveLengthMicrons &&  dummyAxis.AxisUnit != (int) AxisTypes.WaveNumber)
+			{
+				return false;
+			}
 
 			Sample.StartObjectChange();
 			
@@ -488,14 +492,21 @@ namespace DataVectorOperations
 				dummyAxis.Last *= 1000;
 				if(dummyAxis.Spacing != Step)
 				{
-					DataResolveOperations.InterpDeresolve(Sample,dummyAxis.First,dummyAxis.Last,Step);
+					// The resampled vector replaces the sample's axes, so the X axis is fetched again.
+					IDataVector Resampled = DataResolveOperations.InterpDeresolve(Sample,dummyAxis.First,dummyAxis.Last,Step);
+					if(Resampled != null && Resampled.CopyTo(Sample))
+						Sample.GetAxisByType(DimensionTypes.ByPassData,ref dummyAxis);
 				}
 				Status = true;
 			}
 			if(dummyAxis.AxisUnit == (int) AxisTypes.WaveNumber)
 			{
-				ConvertFromWaveNumberToWavelengthNM(Sample,Step);
-				Status = true;
+				Status = ConvertFromWaveNumberToWavelengthNM(Sample,Step);
+				if(!Status)
+				{
+					Sample.EndObjectChange();
+					return false;
+				}
 			}
 			dummyAxis.AxisUnit = (int) AxisTypes.WaveLengthNM;
 			dummyAxis.AxisUnitTextLong = "";
@@ -532,7 +543,10 @@ namespace DataVectorOperations
 				dummyAxis.Last /= 1000;
 				if(dummyAxis.Spacing != Step)
 				{
-					DataResolveOperations.InterpDeresolve(Sample,dummyAxis.First,dummyAxis.Last,Step);
+					// The resampled vector replaces the sample's axes, so the X axis is fetched again.
+					IDataVector Resampled = DataResolveOperations.InterpDeresolve(Sample,dummyAxis.First,dummyAxis.Last,Step);
+					if(Resampled != null && Resampled.CopyTo(Sample))
+						Sample.GetAxisByType(DimensionTypes.ByPassData,ref dummyAxis);
 				}
 				Status = true;
 			}
@@ -540,7 +554,11 @@ namespace DataVectorOperations
 			{
 				// The step in micrometres is passed as nanometres, and the result is then divided
 				// back by 1000.
-				ConvertFromWaveNumberToWavelengthNM(Sample,Step * 1000);
+				if(!ConvertFromWaveNumberToWavelengthNM(Sample,Step * 1000))
+				{
+					Sample.EndObjectChange();
+					return false;
+				}
 				dummyAxis.First /= 1000;
 				dummyAxis.Last /= 1000;
 				Status = true;
@@ -594,7 +612,7 @@ namespace DataVectorOperations
 
 			float laserFrequency;
 			object objectLaserFreq = pParamObjectSpectralInfo.GetByName("LaserFrequency");
-			laserFrequency = (float) objectLaserFreq;
+			laserFrequency = (objectLaserFreq == null) ? 0 : (float) objectLaserFreq;
 			if(laserFrequency == 0)
 			{
 				// A stored frequency of 0 falls back to this default.
@@ -613,10 +631,10 @@ namespace DataVectorOperations
 			Double waveNoEnd = 1e4/lambdaFinish;
 			Double waveNoStart = 1e4/lambdaStart;
 
-			// This widens the low end by just under one step, so the first output point still lies
-			// at or beyond the data.
-			waveNoEnd = waveNo*((waveNoEnd/waveNo)+0.999);
-			waveNoStart = waveNo*((waveNoStart/waveNo));
+			// Both ends are snapped to whole steps of waveNo inside the data: the low end is rounded
+			// up and the high end down.
+			waveNoEnd = waveNo*(Int32)((waveNoEnd/waveNo)+0.999);
+			waveNoStart = waveNo*(Int32)((waveNoStart/waveNo));
 
 			Double waveNoSpline = (waveNoStart+waveNoEnd)/2.0;
 			Double wavelengthSpline = 1e4/waveNoSpline;
@@ -768,6 +786,8 @@ namespace DataVectorOperations
 			Int32 dataLength =  (Int32) (((waveNoEnd-waveNoStart)/Step)+0.1) +1;
 			if(dataLength <= 1)
 				return false;
+			// The values are computed at waveNoStart + Step * i, so the axis ends at the last of them.
+			waveNoEnd = waveNoStart + Step * (dataLength - 1);
 		
 			Double [] spline = null;
 			// Initiate the x Position

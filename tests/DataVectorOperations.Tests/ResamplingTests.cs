@@ -40,6 +40,16 @@ namespace DataVectorOperations.Tests
             Assert.Equal(new[] { 1000.0, 1400 }, new[] { start, end });
             Assert.Equal(Curve(1190), Spectra.YAt(shifted, 1200), 6);
             Assert.Equal(Curve(1000), Spectra.YAt(shifted, 1004), 6);
+
+            // A descending vector gives the ascending result in its own order.
+            IDataVector falling = Spectra.Make(401, 1400, 1000, Curve);
+            coarser = DataResolveOperations.InterpDeresolve(falling, 1400, 1000, 4);
+            Assert.Equal(-4, VectorTools.GetDataSpacing(coarser), 9);
+            Assert.Equal(Curve(1200), Spectra.YAt(coarser, 1200), 9);
+            shifted = DataResolveOperations.ShiftXAxis(Spectra.Make(201, 1400, 1000, Curve), 10);
+            VectorTools.XDataRange(shifted, out start, out end);
+            Assert.Equal(new[] { 1400.0, 1000 }, new[] { start, end });
+            Assert.Equal(Curve(1190), Spectra.YAt(shifted, 1200), 6);
         }
 
         [Fact]
@@ -59,6 +69,7 @@ namespace DataVectorOperations.Tests
             Assert.True(VectorTools.IsImplicitData(implicitEven, DimensionTypes.XAxis));
             double position = 0;
             Assert.True(VectorTools.IndexToXPosition(implicitEven, 300, ref position));
+            Assert.Equal(1250, position, 9);
             Assert.Equal(Curve(position), Spectra.Y(implicitEven)[300], 4);
         }
 
@@ -86,6 +97,47 @@ namespace DataVectorOperations.Tests
             Assert.True(VectorConversions.ConvertToMicrometers(micrometres, 0.01));
             Assert.Equal(1, Spectra.YAt(micrometres, 10), 6);
             Assert.False(VectorConversions.ConvertFromWaveNumberToWavelengthNM(micrometres, 10));
+            // Between wavelength units the data is resampled to the step asked for.
+            Assert.True(VectorConversions.ConvertToNanometers(micrometres, 20));
+            Assert.Equal(20, VectorTools.GetDataSpacing(micrometres), 9);
+            Assert.Equal(1, Spectra.YAt(micrometres, 10000), 6);
+
+            // The nm grid ends at its last whole step.
+            IDataVector wide = Spectra.Make(3601, 400, 4000, x => x / 1000);
+            Assert.True(VectorConversions.ConvertToNanometers(wide, 7));
+            double start, end;
+            VectorTools.XDataRange(wide, out start, out end);
+            Assert.Equal(new[] { 2500.0, 24998 }, new[] { start, end });
+            Assert.Equal(1e4 / 24998, Spectra.Y(wide)[3214], 9);
+
+            // And the way back lands on whole steps.
+            wide = Spectra.Make(3601, 400, 4000, x => x / 1000);
+            Assert.True(VectorConversions.ConvertToMicrometers(wide, 0.005));
+            Spectra.Info(wide).SetByName("LaserFrequency", 16384f);
+            Assert.True(VectorConversions.ConvertToWaveNumbers(wide, 1));
+            VectorTools.XDataRange(wide, out start, out end);
+            Assert.Equal(400, start, 9);
+            Assert.Equal(1, VectorTools.GetDataSpacing(wide), 9);
+
+            // Units it cannot convert, and a descending axis, leave the vector as it was.
+            IDataVector falling = Spectra.Make(3601, 4000, 400, x => x / 1000);
+            Assert.False(VectorConversions.ConvertToNanometers(falling, 7));
+            Assert.Equal(AxisTypes.WaveNumber, VectorConversions.GetDataVectorXAxisType(falling));
+            Assert.False(VectorConversions.ConvertToMicrometers(falling, 0.01));
+            VectorTools.XDataRange(falling, out start, out end);
+            Assert.Equal(new[] { 4000.0, 400 }, new[] { start, end });
+            IVectorAxis xAxis, yAxis;
+            VectorTools.GetPointers(falling, out xAxis, out yAxis);
+            xAxis.AxisUnit = (int)AxisTypes.RamanShift;
+            Assert.False(VectorConversions.ConvertToNanometers(falling, 7));
+            Assert.Equal(AxisTypes.RamanShift, VectorConversions.GetDataVectorXAxisType(falling));
+
+            // With no laser frequency stored the default one is used.
+            IDataVector unstored = Spectra.Make(1501, 5, 20, x => x);
+            VectorTools.GetPointers(unstored, out xAxis, out yAxis);
+            xAxis.AxisUnit = (int)AxisTypes.WaveLengthMicrons;
+            Assert.True(VectorConversions.ConvertToWaveNumbers(unstored, 4));
+            Assert.Equal(4 * 15798 / 16384.0, VectorTools.GetDataSpacing(unstored), 9);
         }
 
         [Fact]
