@@ -596,7 +596,13 @@ namespace DataVectorOperations
                 // rejected.
                 if ((Math.Abs(DataVectorAxis.Spacing - DataVectorAxis2.Spacing) / DataVectorAxis.Spacing) <= 0.1)
                 {
-                    Reference = DataResolveOperations.MatchResolution(Reference, DataVectorAxis2.First, DataVectorAxis2.Last, DataVectorAxis.Spacing);
+                    // The resampled reference replaces the reference's axes, so its pointers are
+                    // fetched again.
+                    IDataVector Matched = DataResolveOperations.MatchResolution(Reference, DataVectorAxis2.First, DataVectorAxis2.Last, DataVectorAxis.Spacing);
+                    if ((Matched == null) || !Matched.CopyTo(Reference) || !VectorTools.GetPointers(Reference, out XData2, out DataVectorAxis2, out FreqVectorAxis2))
+                    {
+                        return false;
+                    }
                 }
                 else
                 {
@@ -622,7 +628,7 @@ namespace DataVectorOperations
                     else
                     {
                         int TI = 0;
-                        DataVectorAxis.PositionToIndex(FreqVectorAxis2.First, ref TI);
+                        DataVectorAxis.PositionToIndex(DataVectorAxis2.First, ref TI);
                         if (TI > 0)
                         {
                             double[] ZZ = new double[TI];
@@ -635,6 +641,8 @@ namespace DataVectorOperations
                     DataVectorAxis2.First = DataVectorAxis.First;
                     DataVectorAxis2.NumElements = NewXData.Length;
                     FreqVectorAxis2.SetData(NewXData);
+                    // The end is edited on the data as the start edit left it.
+                    XData2 = NewXData;
                 }
 
                 if (DataVectorAxis2.Last != DataVectorAxis.Last)
@@ -642,10 +650,11 @@ namespace DataVectorOperations
                     if (DataVectorAxis2.Last < DataVectorAxis.Last)
                     {
                         int TI = 0;
-                        DataVectorAxis.PositionToIndex(FreqVectorAxis2.Last, ref TI);
+                        DataVectorAxis.PositionToIndex(DataVectorAxis2.Last, ref TI);
                         if (TI < DataVectorAxis.NumElements)
                         {
-                            double[] ZZ = new double[DataVectorAxis.NumElements - TI];
+                            // The points after index TI are padded.
+                            double[] ZZ = new double[DataVectorAxis.NumElements - TI - 1];
                             BasicArrayMath.FillArrayWithAConstant(ZZ, 0.0);
                             BasicArrayMath.AddArrays(XData2, ZZ, ref NewXData);
                         }
@@ -704,6 +713,8 @@ namespace DataVectorOperations
                 VectorConversions.Convert(Sample, AxisTypes.Absorbance);
                 Sample.EndObjectChange();
             }
+            // The reference is subtracted in the sample's working unit.
+            VectorConversions.Convert(TempAbsorbance, AxisTypes.Absorbance);
             double SF, EF;
             double XStart = DataVectorAxis.First;
             double XEnd = DataVectorAxis.Last;
@@ -718,9 +729,10 @@ namespace DataVectorOperations
                 EF = EndFreq;
             }
             // The correction window must overlap the sample axis; a window that lies entirely
-            // outside it is rejected.
+            // outside it is rejected, and the sample goes back to its own unit.
             if ((XStart > EF) || (XEnd < SF))
             {
+                VectorConversions.Convert(Sample, SA);
                 return false;
             }
             // Only one window end is clamped: if the low end is below the axis start, the high end
@@ -758,8 +770,14 @@ namespace DataVectorOperations
             }
             if (SpecParams == null)
             {
+                VectorConversions.Convert(Sample, SA);
                 return false;
             }
+            // The scale is fitted, and the reference subtracted, over the window alone.
+            int SI = 0, EI = 0;
+            VectorTools.XPositionToIndex(Sample, StartFreq, ref SI);
+            VectorTools.XPositionToIndex(Sample, EndFreq, ref EI);
+            BasicMathTools.OrderValues(ref SI, ref EI);
             // The reference is resampled to the sample's laser frequency, so its points line up
             // index by index with the sample.
             float LL=(float)SpecParams.GetByName("LaserFrequency");
@@ -771,13 +789,14 @@ namespace DataVectorOperations
             // correlation below would read mismatched points.
             if (XData.Length != XData2.Length)
             {
+                VectorConversions.Convert(Sample, SA);
                 return false;
             }
             double ABC = 0, BCC = 0;
             int NoE = XData.Length;
             // Correlation uses two-step differences of sample and reference, so a constant offset
             // in either spectrum does not affect the scale factor.
-            for (int i = 1; i < (NoE - 2); i++)
+            for (int i = Math.Max(SI, 1); i < (EI - 1); i++)
             {
                 if (((!(BasicMathTools.IsNaN(XData2[i]) || BasicMathTools.IsNaN(XData[i]) || BasicMathTools.IsNaN(XData2[i + 2]) || BasicMathTools.IsNaN(XData[i + 2])))))
                 {
@@ -788,9 +807,10 @@ namespace DataVectorOperations
                 }
             }
             // BCC is 0 when every tested reference difference is zero or NaN; there is then no
-            // scale factor, and false is returned before Sample is altered.
+            // scale factor, and false is returned with Sample in its own unit.
             if (BCC == 0)
             {
+                VectorConversions.Convert(Sample, SA);
                 return false;
             }
             Sample.StartObjectChange();
@@ -800,6 +820,8 @@ namespace DataVectorOperations
             bRet = VectorOperations.Multiply(TempAbsorbance, FF);
             if (bRet)
             {
+                VectorOperations.Fill(TempAbsorbance, 0, SI - 1, 0.0);
+                VectorOperations.Fill(TempAbsorbance, EI + 1, NoE - 1, 0.0);
                 bRet = VectorOperations.Subtract(Sample, TempAbsorbance);
                 if (bRet)
                 {
@@ -902,11 +924,10 @@ namespace DataVectorOperations
                 if ((V21 >= 1) && (V21 <= (NE - 3)))
                 {
                     double DIV = RR - V2;
-                    // An exact hit on a grid point reuses A2 from the previous interpolated point
-                    // instead of reading XData[V21].
+                    // An exact hit on a grid point takes the sample there.
                     if (DIV == 0)
                     {
-                        NewV = A2;
+                        NewV = XData[V21];
                     }
                     else
                     {

@@ -245,7 +245,7 @@ namespace DataVectorOperations
                 // Positions are absolute grid indices, First/spacing + loop counter, so the
                 // scaling is about zero wavenumber.
                 xtemp = (loopCtr + jk) * accordianIndex;
-                j = (int)xtemp;
+                j = (int)Math.Floor(xtemp);
                 if (j < jk)
                     ix = 0;
                 else

@@ -168,7 +168,7 @@ namespace DataVectorOperations
                 }
 
                 // Get the desired array indexes
-                VectorTools.XPositionToIndex(DataVector,
+                VectorTools.XPositionToIndex(DataVector, true,
                                         CurrentStartFreq,
                                         ref InputArrayEnd);
                 // Snapping back through the index puts CurrentStartFreq exactly on a sample
@@ -190,8 +190,7 @@ namespace DataVectorOperations
                         return 0;
                     }
 
-                    // The header is shifted only after the elements exist, because
-                    // AdjustInterferogramHeader moves the axis First and Last by the same count.
+                    // The header's peak positions follow the points added at the start.
                     AdjustInterferogramHeader(DataVector, true, true, ResNum);
 
                     VectorTools.IndexToXPosition(DataVector, 0, ref CurrentStartFreq);
@@ -218,7 +217,7 @@ namespace DataVectorOperations
                     AdjustInterferogramHeader(DataVector, false, true, ResNum);
                 }
 
-                VectorTools.XPositionToIndex(DataVector,
+                VectorTools.XPositionToIndex(DataVector, true,
                                         CurrentEndFreq,
                                         ref InputArrayEnd);
                 VectorTools.IndexToXPosition(DataVector,
@@ -386,7 +385,6 @@ namespace DataVectorOperations
             {
                 uint PhysPeakPos = 0;
                 uint ZPDPos = 0;
-                double SampSpacing = FirstAxis.Spacing;
 
                 bool foundPP = false;
                 ArrayList paramNames = pObj.ListParamNames();
@@ -414,25 +412,20 @@ namespace DataVectorOperations
 
                 if (AddPoints == true && AddToStart != false)
                 {
-                    // Prepending points moves the peak positions toward lower index values. These
-                    // are unsigned values, so a shift larger than the current value wraps around
-                    // instead of going negative.
-                    PhysPeakPos -= (uint)(NumPoints * SampSpacing);
-                    ZPDPos -= (uint)NumPoints;
-                    // The axis limits move back by the added span, for example 5 points at spacing
-                    // 2 gives 10. Appending points, either added or removed at the end, changes no
+                    // Prepending points moves the peak positions to higher index values. AddElements
+                    // has already moved the axis. Points added or removed at the end change no
                     // header value.
-                    FirstAxis.First -= NumPoints * SampSpacing;
-                    FirstAxis.Last -= NumPoints * SampSpacing;
+                    PhysPeakPos += (uint)NumPoints;
+                    ZPDPos += (uint)NumPoints;
                 }
                 else if (AddPoints == false)
                 {
                     if (AddToStart == true)
                     {
-                        PhysPeakPos += (uint)(NumPoints * SampSpacing);
-                        ZPDPos += (uint)NumPoints;
-                        FirstAxis.First += NumPoints * SampSpacing;
-                        FirstAxis.Last += NumPoints * SampSpacing;
+                        // These are unsigned values, so a shift larger than the current value
+                        // wraps around instead of going negative.
+                        PhysPeakPos -= (uint)NumPoints;
+                        ZPDPos -= (uint)NumPoints;
                     }
                 }
 

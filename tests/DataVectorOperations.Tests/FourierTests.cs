@@ -54,28 +54,54 @@ namespace DataVectorOperations.Tests
             Assert.False(FourierProcess.CreateSingleBeam(Interferogram(), ApodizationTypes.Boxcar, PhaseCorrectionTypes.Mertz, 0, 2000, 8000, out numPoints));
         }
 
-        [Fact]
-        public void LimitsBeyondTheFoldingFrequencyAreFoldedBack()
+        // Y = X on 400 to 4000 cm-1 in steps of 2; the folding frequency is 15798 / 2 = 7899.
+        private static IDataVector Folding()
         {
-            // 400 to 4000 cm-1 in steps of 2; the folding frequency is 15798 / 2 = 7899.
             IDataVector vector = Spectra.Make(1801, 400, 4000, x => x);
             Spectra.Info(vector).SetByName("LaserFrequency", 15798f);
             Spectra.Info(vector).SetByName("SampleSpacing", 2f);
+            return vector;
+        }
+
+        [Fact]
+        public void LimitsBeyondTheFoldingFrequencyAreFoldedBack()
+        {
+            IDataVector vector = Folding();
             double start = 3000, end = 500;
 
             Assert.Equal(1251, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
             Assert.Equal(new[] { 500.0, 3000 }, new[] { start, end });
 
             // 12000 to 14000 fold onto 3798 to 1798, read in reverse.
-            vector = Spectra.Make(1801, 400, 4000, x => x);
-            Spectra.Info(vector).SetByName("LaserFrequency", 15798f);
-            Spectra.Info(vector).SetByName("SampleSpacing", 2f);
+            vector = Folding();
             start = 12000;
             end = 14000;
             Assert.Equal(1001, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
             Assert.Equal(new[] { 12000.0, 14000 }, new[] { start, end });
             Assert.Equal(3798, Spectra.Y(vector)[0]);
             Assert.Equal(1798, Spectra.Y(vector)[1000]);
+
+            // Limits past the data add points, which hold no measurement.
+            vector = Folding();
+            start = 300;
+            end = 4100;
+            Assert.Equal(1901, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
+            Assert.Equal(new[] { 300.0, 4100 }, new[] { start, end });
+            Assert.True(double.IsNaN(Spectra.Y(vector)[0]) && double.IsNaN(Spectra.Y(vector)[1900]));
+            Assert.Equal(400, Spectra.YAt(vector, 400));
+
+            // Trimming an interferogram moves its header, not its axis a second time.
+            vector = Folding();
+            IVectorAxis yAxis = null;
+            vector.GetAxisByType(DimensionTypes.YAxis, ref yAxis);
+            yAxis.AxisUnit = VectorUnits.VectorUnitType.DigitizerUnits;
+            Spectra.Info(vector).SetByName("FinalPeakPos", 300u);
+            Spectra.Info(vector).SetByName("InterpolatedPeak", 300f);
+            start = 500;
+            end = 3000;
+            Assert.Equal(1251, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
+            Assert.Equal(new[] { 500.0, 3000 }, new[] { start, end });
+            Assert.Equal(500, Spectra.YAt(vector, 500));
 
             start = -1;
             Assert.Equal(0, SetFoldLimits.SetLimitsWithFolding(vector, ref start, ref end));
@@ -97,16 +123,20 @@ namespace DataVectorOperations.Tests
             Assert.Equal(60u, Spectra.Info(raw).GetByName("FinalPeakPos"));
 
             yAxis.AxisUnit = VectorUnits.VectorUnitType.DigitizerUnits;
+            Assert.True(VectorTools.AddElements(raw, 5, true));
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, 5));
-            Assert.Equal(50u, Spectra.Info(raw).GetByName("FinalPeakPos"));
-            Assert.Equal(25f, Spectra.Info(raw).GetByName("InterpolatedPeak"));
+            Assert.Equal(65u, Spectra.Info(raw).GetByName("FinalPeakPos"));
+            Assert.Equal(35f, Spectra.Info(raw).GetByName("InterpolatedPeak"));
+            double start, end;
+            VectorTools.XDataRange(raw, out start, out end);
+            Assert.Equal(new[] { 90.0, 120 }, new[] { start, end });
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, false, true, 5));
             Assert.Equal(60u, Spectra.Info(raw).GetByName("FinalPeakPos"));
 
             Spectra.Info(raw).SetByName("PhysicalPeakPos", 40u);
             Spectra.Info(raw).SetByName("ZPDPos", 20u);
             Assert.True(SetFoldLimits.AdjustInterferogramHeader(raw, false, true, 2));
-            Assert.Equal(new object[] { 44u, 22u }, new[] { Spectra.Info(raw).GetByName("PhysicalPeakPos"), Spectra.Info(raw).GetByName("ZPDPos") });
+            Assert.Equal(new object[] { 38u, 18u }, new[] { Spectra.Info(raw).GetByName("PhysicalPeakPos"), Spectra.Info(raw).GetByName("ZPDPos") });
             Assert.False(SetFoldLimits.AdjustInterferogramHeader(raw, true, true, -1));
         }
 
@@ -135,6 +165,17 @@ namespace DataVectorOperations.Tests
             Assert.Equal(1, Spectra.YAt(other, 1000), 3);
             Assert.Equal(AxisTypes.Absorbance, VectorTools.YAxisType(other));
 
+            // Each new point is the band at its new X: on a descending axis, and on an exact grid hit.
+            Func<double, double> band = x => Spectra.Gaussian(x, 1000, 20, 1);
+            IDataVector falling = Spectra.Make(1001, 1400, 400, band);
+            Assert.True(FourierProcess.AccordianSpectrum(falling, 15798, 15798 * 1.001, true));
+            Assert.InRange(WorstMiss(falling, band, 10), 0, 1e-4);
+            Func<double, double> transmittance = x => 100 * Math.Pow(10, -Spectra.Gaussian(x, 1990, 15, 1));
+            IDataVector hit = Spectra.Make(1001, 400 * step, 1400 * step, transmittance, AxisTypes.PercentTransmittance);
+            Spectra.Info(hit).SetByName("LaserFrequency", 15798f);
+            Assert.True(AdvancedOperations.AccordianSpectrum(hit, 15798 * (1 + 1.0 / 1024), true));
+            Assert.InRange(WorstMiss(hit, transmittance, 10), 0, 0.2);
+
             // A descending axis, or one off the laser grid, is refused rather than looped on.
             IDataVector descending = Spectra.Make(1001, 1400 * step, 400 * step, x => 1);
             Spectra.Info(descending).SetByName("LaserFrequency", 15798f);
@@ -142,6 +183,53 @@ namespace DataVectorOperations.Tests
             IDataVector offGrid = Spectra.Make(1001, 400, 1900, x => 1);
             Spectra.Info(offGrid).SetByName("LaserFrequency", 15798f);
             Assert.False(AdvancedOperations.PreAccordianSpectrum(offGrid));
+        }
+
+        // The largest gap between the values and Function at their X, away from the ends.
+        private static double WorstMiss(IDataVector Vector, Func<double, double> Function, int Edge)
+        {
+            double worst = 0, position = 0;
+            double[] yData = Spectra.Y(Vector);
+            for (int i = Edge; i < yData.Length - Edge; i++)
+            {
+                VectorTools.IndexToXPosition(Vector, i, ref position);
+                worst = Math.Max(worst, Math.Abs(yData[i] - Function(position)));
+            }
+            return worst;
+        }
+
+        [Fact]
+        public void AReferenceIsMatchedToTheSampleAndFittedInItsWindow()
+        {
+            Func<double, double> first = x => Spectra.Gaussian(x, 2350, 10, 1);
+            Func<double, double> second = x => Spectra.Gaussian(x, 1000, 10, 1);
+            IDataVector sample = Spectra.Make(1801, 400, 4000, x => 0.5 * first(x) + 0.2 * second(x));
+            double start, end;
+
+            foreach (IDataVector reference in new[] { Spectra.Make(1901, 300, 4100, x => first(x) + 0.5 * second(x)),
+                Spectra.Make(1701, 500, 3900, x => first(x) + 0.5 * second(x)), Spectra.Make(1715, 400, 400 + 2.1 * 1714, x => first(x) + 0.5 * second(x)) })
+            {
+                Assert.True(AdvancedOperations.MatchReferenceToSample(sample, reference));
+                Assert.Equal(1801, Spectra.Y(reference).Length);
+                VectorTools.XDataRange(reference, out start, out end);
+                Assert.Equal(new[] { 400.0, 4000 }, new[] { start, end }, new Spectra.Close(1e-6));
+                Assert.Equal(1, Spectra.YAt(reference, 2350), 3);
+                Assert.Equal(0.5, Spectra.YAt(reference, 1000), 3);
+            }
+
+            IDataVector bands = Spectra.Make(1801, 400, 4000, x => first(x) + second(x));
+            Spectra.Info(bands).SetByName("LaserFrequency", 15798f);
+            Spectra.Info(sample).SetByName("LaserFrequency", 15798f);
+            Assert.True(AdvancedOperations.SpectrumCorrection(sample, bands, 2400, 2250));
+            Assert.Equal(0, Spectra.YAt(sample, 2350), 6);
+            Assert.Equal(0.2, Spectra.YAt(sample, 1000), 6);
+
+            // A window off the axis leaves a %T sample as it was.
+            IDataVector percent = Spectra.Make(1801, 400, 4000, x => 50, AxisTypes.PercentTransmittance);
+            Spectra.Info(percent).SetByName("LaserFrequency", 15798f);
+            Assert.False(AdvancedOperations.SpectrumCorrection(percent, bands, 5000, 6000));
+            Assert.Equal(AxisTypes.PercentTransmittance, VectorTools.YAxisType(percent));
+            Assert.Equal(50, Spectra.YAt(percent, 1000), 9);
         }
 
         [Fact]
@@ -170,6 +258,13 @@ namespace DataVectorOperations.Tests
             Assert.Equal(0, Spectra.YAt(sample, 3700), 6);
             for (double x = 400; x <= 4000; x += 50)
                 Assert.Equal(sampleBand(x), Spectra.YAt(sample, x), 6);
+
+            // A %T sample is corrected in absorbance with an absorbance reference.
+            IDataVector percent = Spectra.Make(1801, 400, 4000, x => 100 * Math.Pow(10, -(sampleBand(x) + 0.5 * co2(x))), AxisTypes.PercentTransmittance);
+            Spectra.Info(percent).SetByName("LaserFrequency", 15798f);
+            Assert.True(AdvancedOperations.CO2Correction(percent, reference, false));
+            Assert.Equal(100, Spectra.YAt(percent, 2350), 4);
+            Assert.Equal(10, Spectra.YAt(percent, 1700), 4);
 
             Assert.False(AdvancedOperations.CO2Correction(sample, reference, true));
             Assert.False(AdvancedOperations.CO2Correction(sample, null, false));
