@@ -121,6 +121,7 @@ namespace DataVectorOperations.Tests
             Assert.True(VectorTools.AreVectorsSameDataSpacing(first, second));
             Assert.True(VectorTools.AreVectorsSameXPositions(first, twin));
             Assert.False(VectorTools.AreVectorsSameXPositions(first, second));
+            Assert.False(VectorOperations.Subtract(first, second));
             Assert.True(VectorTools.IsOverlapped(first, second));
             Assert.False(VectorTools.IsOverlapped(first, Spectra.Make(11, 2000, 2100, x => 0)));
 
