@@ -291,12 +291,15 @@ namespace DataVectorOperations
             double XEnd = XVectorAxis.Last;
             int NoE = XVectorAxis.NumElements;
 
-            if ((StartX > EndX) == (XStart < XEnd))
+            if (StartX > EndX)
             {
                 tempD = StartX;
                 StartX = EndX;
                 EndX = tempD;
             }
+            // On a descending axis the range runs from the higher X down.
+            if (XStart > XEnd)
+                BasicMathTools.OrderValues(ref EndX, ref StartX);
             double Stepped = XVectorAxis.Spacing;
             NoE2 = NN / 2;
             NN = (NoE2 * 2) + 1;
