@@ -606,6 +606,10 @@ namespace DataVectorOperations
                     {
                         return false;
                     }
+                    // The reference now lies on the sample's grid, so it takes the sample's laser
+                    // frequency, as AccordianSpectrum records it after a regrid.
+                    ParamObject SampleInfo = ((Sample as IParamObjectList)?.GetParamObjectByName("DataContainers.SpectralInfo") as ParamObject);
+                    ((Reference as IParamObjectList)?.GetParamObjectByName("DataContainers.SpectralInfo") as ParamObject)?.SetByName("LaserFrequency", SampleInfo?.GetByName("LaserFrequency"));
                 }
                 else
                 {
@@ -614,7 +618,7 @@ namespace DataVectorOperations
             }
             if (DataVectorAxis.NumElements != DataVectorAxis2.NumElements)
             {
-                double[] NewXData = new double[DataVectorAxis.NumElements];
+                double[] NewXData = XData2;
                 // The start is aligned first, by dropping leading reference points or padding
                 // zeros in front, and then the end; both edits write into NewXData.
                 if (DataVectorAxis2.First != DataVectorAxis.First)
@@ -788,6 +792,7 @@ namespace DataVectorOperations
             // grid-aligned end points.
             PreAccordianSpectrum(TempAbsorbance);
             AccordianSpectrum(TempAbsorbance, LL, true);
+            VectorTools.GetPointers(TempAbsorbance, out XData2, out DataVectorAxis2, out FreqVectorAxis2);
             // Lengths are compared after resampling; if they differ, the element-by-element
             // correlation below would read mismatched points.
             if (XData.Length != XData2.Length)

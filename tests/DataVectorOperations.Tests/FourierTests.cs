@@ -169,12 +169,12 @@ namespace DataVectorOperations.Tests
             Func<double, double> band = x => Spectra.Gaussian(x, 1000, 20, 1);
             IDataVector falling = Spectra.Make(1001, 1400, 400, band);
             Assert.True(FourierProcess.AccordianSpectrum(falling, 15798, 15798 * 1.001, true));
-            Assert.InRange(WorstMiss(falling, band, 10), 0, 1e-4);
+            Assert.InRange(WorstMiss(falling, band, 1390, 410), 0, 1e-4);
             Func<double, double> transmittance = x => 100 * Math.Pow(10, -Spectra.Gaussian(x, 1990, 15, 1));
             IDataVector hit = Spectra.Make(1001, 400 * step, 1400 * step, transmittance, AxisTypes.PercentTransmittance);
             Spectra.Info(hit).SetByName("LaserFrequency", 15798f);
             Assert.True(AdvancedOperations.AccordianSpectrum(hit, 15798 * (1 + 1.0 / 1024), true));
-            Assert.InRange(WorstMiss(hit, transmittance, 10), 0, 0.2);
+            Assert.InRange(WorstMiss(hit, transmittance, 410 * step, 1390 * step), 0, 0.2);
 
             // A descending axis, or one off the laser grid, is refused rather than looped on.
             IDataVector descending = Spectra.Make(1001, 1400 * step, 400 * step, x => 1);
@@ -185,17 +185,35 @@ namespace DataVectorOperations.Tests
             Assert.False(AdvancedOperations.PreAccordianSpectrum(offGrid));
         }
 
-        // The largest gap between the values and Function at their X, away from the ends.
-        private static double WorstMiss(IDataVector Vector, Func<double, double> Function, int Edge)
+        // The largest gap between the values and Function at their X, from From to To.
+        private static double WorstMiss(IDataVector Vector, Func<double, double> Function, double From, double To)
         {
             double worst = 0, position = 0;
+            int first = 0, last = 0;
+            VectorTools.XPositionToIndex(Vector, From, ref first);
+            VectorTools.XPositionToIndex(Vector, To, ref last);
+            BasicMathTools.OrderValues(ref first, ref last);
             double[] yData = Spectra.Y(Vector);
-            for (int i = Edge; i < yData.Length - Edge; i++)
+            for (int i = first; i <= last; i++)
             {
                 VectorTools.IndexToXPosition(Vector, i, ref position);
                 worst = Math.Max(worst, Math.Abs(yData[i] - Function(position)));
             }
             return worst;
+        }
+
+        // An absorbance spectrum on the grid of laser Laser: points 208 to 2074 of Laser / 8192 cm-1.
+        private static IDataVector OnLaserGrid(double Laser, Func<double, double> Function)
+        {
+            IDataVector vector = Spectra.Make(1867, 208 * Laser / 8192, 2074 * Laser / 8192, Function);
+            Spectra.Info(vector).SetByName("LaserFrequency", (float)Laser);
+            return vector;
+        }
+
+        // The sample's own bands, which the corrections leave.
+        private static double Own(double X)
+        {
+            return Spectra.Gaussian(X, 1700, 15, 1) + Spectra.Gaussian(X, 3000, 20, 0.7);
         }
 
         [Fact]
@@ -216,6 +234,12 @@ namespace DataVectorOperations.Tests
                 Assert.Equal(1, Spectra.YAt(reference, 2350), 3);
                 Assert.Equal(0.5, Spectra.YAt(reference, 1000), 3);
             }
+            // A reference less than half a step off the sample's start keeps its data.
+            IDataVector halfStep = Spectra.Make(1802, 400.5, 4002.5, first);
+            Assert.True(AdvancedOperations.MatchReferenceToSample(sample, halfStep));
+            VectorTools.XDataRange(halfStep, out start, out end);
+            Assert.Equal(new[] { 1801, 400.0, 4000 }, new[] { Spectra.Y(halfStep).Length, start, end }, new Spectra.Close(1e-6));
+            Assert.Equal(1, Spectra.YAt(halfStep, 2350), 2);
 
             IDataVector bands = Spectra.Make(1801, 400, 4000, x => first(x) + second(x));
             Spectra.Info(bands).SetByName("LaserFrequency", 15798f);
@@ -223,6 +247,11 @@ namespace DataVectorOperations.Tests
             Assert.True(AdvancedOperations.SpectrumCorrection(sample, bands, 2400, 2250));
             Assert.Equal(0, Spectra.YAt(sample, 2350), 6);
             Assert.Equal(0.2, Spectra.YAt(sample, 1000), 6);
+
+            // A reference on another laser's grid is fitted as it stands after its regrid.
+            IDataVector onGrid = OnLaserGrid(15798, x => Own(x) + 0.5 * first(x));
+            Assert.True(AdvancedOperations.SpectrumCorrection(onGrid, OnLaserGrid(15700, first), 2400, 2250));
+            Assert.InRange(WorstMiss(onGrid, Own, 2300, 2400), 0, 0.01);
 
             // A window off the axis leaves a %T sample as it was.
             IDataVector percent = Spectra.Make(1801, 400, 4000, x => 50, AxisTypes.PercentTransmittance);
@@ -265,6 +294,19 @@ namespace DataVectorOperations.Tests
             Assert.True(AdvancedOperations.CO2Correction(percent, reference, false));
             Assert.Equal(100, Spectra.YAt(percent, 2350), 4);
             Assert.Equal(10, Spectra.YAt(percent, 1700), 4);
+
+            // A reference taken at another laser is matched to the sample's grid once.
+            Func<double, double> pair = x => co2(x) + Spectra.Gaussian(x, 668, 5, 0.5);
+            foreach (double laser in new[] { 15798.0, 15790, 15700 })
+            {
+                IDataVector onGrid = OnLaserGrid(15798, x => Own(x) + 0.5 * pair(x));
+                Assert.True(AdvancedOperations.CO2Correction(onGrid, OnLaserGrid(laser, x => pair(x) + Spectra.Gaussian(x, 1000, 10, 1)), false));
+                Assert.InRange(WorstMiss(onGrid, Own, 2300, 2400), 0, 0.02);
+            }
+            Func<double, double> vapour = x => Spectra.Gaussian(x, 3750, 10, 0.8);
+            IDataVector wet = OnLaserGrid(15798, x => Own(x) + 0.5 * vapour(x));
+            Assert.True(AdvancedOperations.H2OCorrection(wet, OnLaserGrid(15790, x => vapour(x) + Spectra.Gaussian(x, 1600, 8, 0.6) + Spectra.Gaussian(x, 1000, 10, 1)), false));
+            Assert.InRange(WorstMiss(wet, Own, 3700, 3800), 0, 0.02);
 
             Assert.False(AdvancedOperations.CO2Correction(sample, reference, true));
             Assert.False(AdvancedOperations.CO2Correction(sample, null, false));
