@@ -59,7 +59,8 @@ namespace DataVectorOperations
                 Sample.StartObjectChange();
                 // The CO2 band is corrected only between 2250 and 2400 on the sample axis.
                 bRet = SpectrumCorrection(Sample, SCR, 2400, 2250);
-                Sample.Title = Sample.Title + " CO2 Corrected";
+                if (bRet)
+                    Sample.Title = Sample.Title + " CO2 Corrected";
                 Sample.EndObjectChange();
             }
             return bRet;
@@ -104,7 +105,8 @@ namespace DataVectorOperations
                 Sample.StartObjectChange();
                 // The water correction is applied between 3400 and 4000.
                 bRet = SpectrumCorrection(Sample, SCR, 4000, 3400);
-                Sample.Title = Sample.Title + " H2O Corrected";
+                if (bRet)
+                    Sample.Title = Sample.Title + " H2O Corrected";
                 Sample.EndObjectChange();
             }
             return bRet;
@@ -327,35 +329,39 @@ namespace DataVectorOperations
                 int i;
                 Sample.StartObjectChange();
                 i = StartI;
-                // The NaN points are skipped in the sum, but the total is still divided by NN, so
-                // NaN points count as zeros in the average.
+                // The NaN points are skipped in the sum and in the count, so the average is taken
+                // over the finite points alone.
                 tempD = 0.0;
+                int NumFinite = 0;
                 for (int j = 0; j < NN; j++)
                 {
                     if (!BasicMathTools.IsNaN(XData[i]))
                     {
                         tempD += XData[i];
+                        NumFinite++;
                     }
                     i++;
                 }
 
-                tempD = tempD / NN;
+                tempD = tempD / NumFinite;
                 // The average replaces the centre point of each nine-point window, so the straight
                 // line starts and ends at smoothed values rather than at single noisy points.
                 XData[StartI + NoE2] = tempD;
 
                 i = EndI - NN + 1;
                 tempD = 0.0;
+                NumFinite = 0;
                 for (int j = 0; j < NN; j++)
                 {
                     if (!BasicMathTools.IsNaN(XData[i]))
                     {
                         tempD += XData[i];
+                        NumFinite++;
                     }
                     i++;
                 }
 
-                tempD = tempD / NN;
+                tempD = tempD / NumFinite;
                 XData[EndI - NoE2] = tempD;
 
                 // The window is shrunk back to the averaged centre points before the line is drawn
@@ -419,6 +425,7 @@ namespace DataVectorOperations
                     } while (BasicMathTools.IsNaN(XData[i]));
                 }
                 Y[0] = XData[i];
+                StartI = i;
 
                 i = EndI;
                 if (BasicMathTools.IsNaN(XData[i]))
@@ -457,9 +464,8 @@ namespace DataVectorOperations
                     if (LSL != null)
                     {
                         Sample.StartObjectChange();
-                        // The line is written from StartI onward, but when leading NaNs were
-                        // skipped LSL begins at the moved start, so the line is laid in shifted by
-                        // those points; writes stop once LSL is used up.
+                        // The line is written from the moved start onward, so NaN points skipped
+                        // at either end stay as they were; writes stop once LSL is used up.
                         for (int j = StartI; j <= EndI; j++)
                         {
                             if ((j < XData.Length) && ((j - StartI) < LSL.Length))
@@ -956,7 +962,7 @@ namespace DataVectorOperations
                 }
                 NewXData[i] = NewV;
             }
-            if (BasicMathTools.IsNaN(XData[0]))
+            if (BasicMathTools.IsNaN(NewXData[0]))
             {
                 NewXData[0] = XPosV;
             }
@@ -1094,16 +1100,15 @@ namespace DataVectorOperations
                 }
                 // First and Last are divided by SOL to get integer grid counts; the point count
                 // must equal L2E - L2Q + 1 or the axis is left unchanged and false is returned.
-                long L1Q = (long)(LFrequency / SOL);
+                double L1Q = LFrequency / SOL;
                 long L2Q = (long)(L1Q + 0.1f);
-                long L1E = (long)(LLast / SOL);
+                double L1E = LLast / SOL;
                 long L2E = (long)(L1E + 0.1f);
                 if ((L2E - L2Q + 1) != NoE)
                 {
                     return false;
                 }
-                // L1Q and L2Q are both whole numbers, so their difference is either 0 or at least
-                // 1, and the 0.05 test acts only as a nonzero check.
+                // An end more than 0.05 of a step off its grid position is snapped onto it.
                 if (Math.Abs(L1Q - L2Q) > 0.050) FreqVectorAxis.First = L2Q * SOL;
                 if (Math.Abs(L2E - L1E) > 0.050) FreqVectorAxis.Last = L2E * SOL;
             }

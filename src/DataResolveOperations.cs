@@ -127,7 +127,7 @@ namespace DataVectorOperations
                 // stop near the target without going past it.
                 if (TargetSpacing < (0.9 * CurrentSpacing))
                 {
-                    while (TargetSpacing < (0.8999999761581421 * CurrentSpacing))
+                    while (retStatus && (TargetSpacing < (0.8999999761581421 * CurrentSpacing)))
                     {
                         // add space at end of x axis and y array
                         retStatus = VectorTools.AddElements(returnVector, numPts - 1, false);

@@ -196,10 +196,10 @@ namespace DataVectorOperations
                     VectorTools.IndexToXPosition(DataVector, 0, ref CurrentStartFreq);
                     VectorTools.IndexToXPosition(DataVector, ResNum - 1, ref VectorEnd);
 
-                    // The new leading points hold no measurement, so they are filled with NaN. On
-                    // this failure path EndObjectChange is not called before returning.
+                    // The new leading points hold no measurement, so they are filled with NaN.
                     if (!VectorOperations.Fill(DataVector, 0, ResNum - 1, double.NaN))
                     {
+                        DataVector.EndObjectChange();
                         return 0;
                     }
                 }
@@ -253,6 +253,7 @@ namespace DataVectorOperations
                                         FirstAxis.NumElements - 1,
                                         double.NaN))
                     {
+                        DataVector.EndObjectChange();
                         return 0;
                     }
                 }

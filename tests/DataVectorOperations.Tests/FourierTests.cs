@@ -157,6 +157,7 @@ namespace DataVectorOperations.Tests
             Assert.Equal(400 * step * 1.001, start, 3);
             Assert.Equal(10, Spectra.YAt(vector, 1000), 1);
             Assert.Equal(100, Spectra.YAt(vector, 800), 3);
+            Assert.Equal(100, Spectra.Y(vector)[0], 3);
 
             IDataVector other = Spectra.Make(1001, 400, 1400, x => Spectra.Gaussian(x, 1000, 20, 1));
             Assert.True(FourierProcess.AccordianSpectrum(other, 15798, 15798 * 1.001, true));
@@ -183,6 +184,14 @@ namespace DataVectorOperations.Tests
             IDataVector offGrid = Spectra.Make(1001, 400, 1900, x => 1);
             Spectra.Info(offGrid).SetByName("LaserFrequency", 15798f);
             Assert.False(AdvancedOperations.PreAccordianSpectrum(offGrid));
+
+            // Ends a third of a step off the laser grid are snapped onto it.
+            IDataVector shifted = Spectra.Make(1001, 400.3 * step, 1400.3 * step, x => 1);
+            Spectra.Info(shifted).SetByName("LaserFrequency", 15798f);
+            Assert.True(AdvancedOperations.PreAccordianSpectrum(shifted));
+            VectorTools.XDataRange(shifted, out start, out end);
+            Assert.Equal(400 * step, start, 6);
+            Assert.Equal(1400 * step, end, 6);
         }
 
         // The largest gap between the values and Function at their X, from From to To.
