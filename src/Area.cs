@@ -1930,6 +1930,8 @@ namespace DataVectorOperations
 					        if( tmpxAxis.ImplicitData == false )
 					        { 
 						        tmpxAxis.GetData(ref aXPtArr);
+						        // The edge weights and the moment walk take the region's mean step.
+						        xSpacing = tmpxAxis.Spacing;
 					        }
 					        else
 					        {

@@ -181,9 +181,10 @@ namespace DataVectorOperations
                     retStatus = BasicArrayMath.Replace(resultXData, 0, resultXData.Length-1,
                                                         resultData, startI);
                 }
+                if (!retStatus)
+                    break;
             }
-            // Only the status of the last segment is returned, so an earlier failed segment is
-            // hidden when a later one succeeds.
+            // A failed segment ends the loop, so its failure is returned.
             return retStatus;
         }
 

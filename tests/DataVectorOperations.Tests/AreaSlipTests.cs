@@ -46,6 +46,8 @@ namespace DataVectorOperations.Tests
 
             Assert.True(Area.CalculateArea(band, region));
             Assert.Equal(1700, region.dbCorrArea, 6);
+            Assert.True(Area.CalculateArea(Spectra.MakeExplicit(601, 2000, 1400, x => Baseline(x) + Spectra.Gaussian(x, 1700, 10, 1)), region));
+            Assert.Equal(1700, region.dbCorrArea, 6);
 
             // A %T dip, its baseline averaged on each side.
             IDataVector dip = Spectra.Make(2001, 2000, 1000, x => 90 - 0.005 * (x - 1000) - Spectra.Gaussian(x, 1250, 10, 20), AxisTypes.PercentTransmittance);
