@@ -271,8 +271,8 @@ namespace DataVectorOperations
 					dummyAxis.CalculateMinMax();
 					dummyAxis.AxisUnitTextLong = "";
 					dummyAxis.AxisUnitTextShort = "";
-					Sample.EndObjectChange();
 				}
+				Sample.EndObjectChange();
 			}
 				
 			return Status;
@@ -411,7 +411,7 @@ namespace DataVectorOperations
 			}
 
 			bool Status = VectorTools.GetPointers(Sample,out pDataAxis,out pDataUnit);
-			if(pDataAxis.AxisUnit != (int) AxisTypes.WaveLengthNM)
+			if(!Status || pDataAxis.AxisUnit != (int) AxisTypes.WaveLengthNM)
 			{
 				return false;
 			}

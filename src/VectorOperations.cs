@@ -1675,8 +1675,9 @@ namespace DataVectorOperations
                 Successful = VectorTools.XPositionToIndex(DataVector2, End2, ref End2Index);
             }
 
-            // These lengths are read even when an earlier step failed, so YData1 or YData2 may
-            // still be null here.
+            // A failed step ends here, before the array lengths are read.
+            if (!Successful)
+                return false;
             int DataPoints1 = YData1.GetLength(0);
             int DataPoints2 = YData2.GetLength(0);
 
@@ -1963,13 +1964,13 @@ namespace DataVectorOperations
 
             spectrum1.StartObjectChange();
 
-            // If GetPointers fails, the axes may be null when they are read in the checks below.
+            // The axes are read in the checks below only when GetPointers found them.
             Successful = VectorTools.GetPointers(spectrum1, out YData1, out XAxis1, out YAxis1);
             if (Successful)
                 Successful = VectorTools.GetPointers(spectrum2, out YData2, out XAxis2, out YAxis2);
 
             // spectra need to be the same wavelength spacing and intensities
-            if ((XAxis1.Spacing < (XAxis2.Spacing - 10000000000.0)) || (XAxis1.Spacing > (XAxis2.Spacing + 10000000000.0)) ||
+            if (Successful && (XAxis1.Spacing < (XAxis2.Spacing - 10000000000.0)) || (XAxis1.Spacing > (XAxis2.Spacing + 10000000000.0)) ||
                 (YAxis1.Spacing < (YAxis2.Spacing - 10000000000.0)) || (YAxis1.Spacing > (YAxis2.Spacing + 10000000000.0)))
             {
                 // spacing must be the same - for now, this doesn't work
@@ -1978,7 +1979,7 @@ namespace DataVectorOperations
 
             // The region from spectrum1's min to max X must lie inside spectrum2's X range, within
             // 1e-10, before the delta can be computed.
-            if ((XAxis1.MinValue < (XAxis2.MinValue - 0.0000000001)) || (XAxis1.MaxValue > (XAxis2.MaxValue + 0.0000000001)))
+            if (Successful && ((XAxis1.MinValue < (XAxis2.MinValue - 0.0000000001)) || (XAxis1.MaxValue > (XAxis2.MaxValue + 0.0000000001))))
             {
                 // spectrum to be subtracted from is not within the range of the reference spectrum - cannot handle yet
                 Successful = false;

@@ -2283,8 +2283,11 @@ namespace DataVectorOperations
         {
             bool ReturnValue = false;
 
+            // Lists of different lengths do not pair up.
+            if (BlankStart.Count != BlankEnd.Count)
+                return false;
             // If the IDataVector doesn't have a list of blanked regions, we don't have to do anything.
-            if ((BlankStart.Count == 0) || (BlankEnd.Count == 0) || (BlankStart.Count != BlankEnd.Count))
+            if ((BlankStart.Count == 0) || (BlankEnd.Count == 0))
                 return true;
 
             if (DataVector != null)

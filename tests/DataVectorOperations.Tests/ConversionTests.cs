@@ -33,6 +33,11 @@ namespace DataVectorOperations.Tests
             IDataVector arbitrary = Spectra.Make(3, 1000, 1004, x => 5, AxisTypes.Arbitrary);
             Assert.False(VectorConversions.Convert(arbitrary, AxisTypes.Absorbance));
             Assert.Equal(5, Spectra.Y(arbitrary)[0]);
+            // The refused conversion closes its change, so the next change refreshes the extremes.
+            IVectorAxis yAxis = null;
+            arbitrary.GetAxisByType(DimensionTypes.YAxis, ref yAxis);
+            Assert.True(VectorOperations.Multiply(arbitrary, 2));
+            Assert.Equal(10, yAxis.MaxValue);
             Assert.False(VectorConversions.Convert(null, AxisTypes.Absorbance));
         }
 
