@@ -1970,8 +1970,8 @@ namespace DataVectorOperations
                 Successful = VectorTools.GetPointers(spectrum2, out YData2, out XAxis2, out YAxis2);
 
             // spectra need to be the same wavelength spacing and intensities
-            if (Successful && (XAxis1.Spacing < (XAxis2.Spacing - 10000000000.0)) || (XAxis1.Spacing > (XAxis2.Spacing + 10000000000.0)) ||
-                (YAxis1.Spacing < (YAxis2.Spacing - 10000000000.0)) || (YAxis1.Spacing > (YAxis2.Spacing + 10000000000.0)))
+            if (Successful && ((XAxis1.Spacing < (XAxis2.Spacing - 10000000000.0)) || (XAxis1.Spacing > (XAxis2.Spacing + 10000000000.0)) ||
+                (YAxis1.Spacing < (YAxis2.Spacing - 10000000000.0)) || (YAxis1.Spacing > (YAxis2.Spacing + 10000000000.0))))
             {
                 // spacing must be the same - for now, this doesn't work
                 Successful = false;
