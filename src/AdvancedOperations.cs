@@ -122,7 +122,7 @@ namespace DataVectorOperations
             bool bRet = true;
             IVectorAxis DataVectorAxis = null;
             IVectorAxis FreqVectorAxis = null;
-            double[] XData = null;
+            double[] YData = null;
 
             Reference.CloneTo(ref CO2Reference);
             if (CO2Reference == null)
@@ -130,7 +130,7 @@ namespace DataVectorOperations
                 return false;
             }
 
-            bRet = VectorTools.GetPointers(CO2Reference, out XData, out FreqVectorAxis, out DataVectorAxis);
+            bRet = VectorTools.GetPointers(CO2Reference, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
@@ -201,7 +201,7 @@ namespace DataVectorOperations
             bool bRet = true;
             IVectorAxis DataVectorAxis = null;
             IVectorAxis FreqVectorAxis = null;
-            double[] XData = null;
+            double[] YData = null;
 
             Reference.CloneTo(ref H2OReference);
             if (H2OReference == null)
@@ -209,7 +209,7 @@ namespace DataVectorOperations
                 return false;
             }
 
-            bRet = VectorTools.GetPointers(H2OReference, out XData, out FreqVectorAxis, out DataVectorAxis);
+            bRet = VectorTools.GetPointers(H2OReference, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
@@ -281,9 +281,9 @@ namespace DataVectorOperations
             int StartI, EndI;
             IVectorAxis DataVectorAxis = null;
             IVectorAxis XVectorAxis = null;
-            double[] XData = null;
+            double[] YData = null;
 
-            bRet = VectorTools.GetPointers(Sample, out XData, out XVectorAxis, out DataVectorAxis);
+            bRet = VectorTools.GetPointers(Sample, out YData, out XVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
@@ -335,9 +335,9 @@ namespace DataVectorOperations
                 int NumFinite = 0;
                 for (int j = 0; j < NN; j++)
                 {
-                    if (!BasicMathTools.IsNaN(XData[i]))
+                    if (!BasicMathTools.IsNaN(YData[i]))
                     {
-                        tempD += XData[i];
+                        tempD += YData[i];
                         NumFinite++;
                     }
                     i++;
@@ -346,23 +346,23 @@ namespace DataVectorOperations
                 tempD = tempD / NumFinite;
                 // The average replaces the centre point of each nine-point window, so the straight
                 // line starts and ends at smoothed values rather than at single noisy points.
-                XData[StartI + NoE2] = tempD;
+                YData[StartI + NoE2] = tempD;
 
                 i = EndI - NN + 1;
                 tempD = 0.0;
                 NumFinite = 0;
                 for (int j = 0; j < NN; j++)
                 {
-                    if (!BasicMathTools.IsNaN(XData[i]))
+                    if (!BasicMathTools.IsNaN(YData[i]))
                     {
-                        tempD += XData[i];
+                        tempD += YData[i];
                         NumFinite++;
                     }
                     i++;
                 }
 
                 tempD = tempD / NumFinite;
-                XData[EndI - NoE2] = tempD;
+                YData[EndI - NoE2] = tempD;
 
                 // The window is shrunk back to the averaged centre points before the line is drawn
                 // between them.
@@ -386,9 +386,9 @@ namespace DataVectorOperations
             bool bRet = true;
             IVectorAxis DataVectorAxis = null;
             IVectorAxis FreqVectorAxis = null;
-            double[] XData = null;
+            double[] YData = null;
 
-            bRet = VectorTools.GetPointers(Sample, out XData, out FreqVectorAxis, out DataVectorAxis);
+            bRet = VectorTools.GetPointers(Sample, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
@@ -411,7 +411,7 @@ namespace DataVectorOperations
                 int i = StartI;
                 // A NaN at either end is skipped by moving inward, stopping at one remaining
                 // point, so the line is anchored on finite values when any exist.
-                if (BasicMathTools.IsNaN(XData[i]))
+                if (BasicMathTools.IsNaN(YData[i]))
                 {
                     do
                     {
@@ -422,13 +422,13 @@ namespace DataVectorOperations
                         SFreq += Step;
                         NumElm--;
                         i++;
-                    } while (BasicMathTools.IsNaN(XData[i]));
+                    } while (BasicMathTools.IsNaN(YData[i]));
                 }
-                Y[0] = XData[i];
+                Y[0] = YData[i];
                 StartI = i;
 
                 i = EndI;
-                if (BasicMathTools.IsNaN(XData[i]))
+                if (BasicMathTools.IsNaN(YData[i]))
                 {
                     do
                     {
@@ -439,9 +439,9 @@ namespace DataVectorOperations
                         EFreq -= Step;
                         NumElm--;
                         i--;
-                    } while (BasicMathTools.IsNaN(XData[i]));
+                    } while (BasicMathTools.IsNaN(YData[i]));
                 }
-                Y[1] = XData[i];
+                Y[1] = YData[i];
 
                 IDataVector TempData = null;
                 // A line needs at least two points; a region of one point is left untouched.
@@ -468,12 +468,12 @@ namespace DataVectorOperations
                         // at either end stay as they were; writes stop once LSL is used up.
                         for (int j = StartI; j <= EndI; j++)
                         {
-                            if ((j < XData.Length) && ((j - StartI) < LSL.Length))
+                            if ((j < YData.Length) && ((j - StartI) < LSL.Length))
                             {
-                                XData[j] = LSL[j - StartI];
+                                YData[j] = LSL[j - StartI];
                             }
                         }
-                        DataVectorAxis.SetData(XData);
+                        DataVectorAxis.SetData(YData);
                         Sample.EndObjectChange();
                     }
                 }
@@ -572,25 +572,25 @@ namespace DataVectorOperations
                 return false;
             }
             bool bRet = false;
-            IVectorAxis FreqVectorAxis = null;
             IVectorAxis DataVectorAxis = null;
-            double[] XData = null;
-            IVectorAxis FreqVectorAxis2 = null;
+            IVectorAxis FreqVectorAxis = null;
+            double[] YData = null;
             IVectorAxis DataVectorAxis2 = null;
-            double[] XData2 = null;
+            IVectorAxis FreqVectorAxis2 = null;
+            double[] YData2 = null;
 
-            bRet = VectorTools.GetPointers(Sample, out XData, out DataVectorAxis, out FreqVectorAxis);
+            bRet = VectorTools.GetPointers(Sample, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
             }
-            bRet = VectorTools.GetPointers(Reference, out XData2, out DataVectorAxis2, out FreqVectorAxis2);
+            bRet = VectorTools.GetPointers(Reference, out YData2, out FreqVectorAxis2, out DataVectorAxis2);
             if (!bRet)
             {
                 return false;
             }
-            AxisTypes SA = (AxisTypes)FreqVectorAxis.AxisUnit;
-            AxisTypes RA = (AxisTypes)FreqVectorAxis2.AxisUnit;
+            AxisTypes SA = (AxisTypes)DataVectorAxis.AxisUnit;
+            AxisTypes RA = (AxisTypes)DataVectorAxis2.AxisUnit;
             if (RA != SA)
             {
                 bRet = VectorConversions.Convert(Reference, SA);
@@ -599,16 +599,16 @@ namespace DataVectorOperations
             {
                 return false;
             }
-            if (DataVectorAxis.Spacing != DataVectorAxis2.Spacing)
+            if (FreqVectorAxis.Spacing != FreqVectorAxis2.Spacing)
             {
                 // Spacing may differ by up to 10 % of the sample spacing; a larger difference is
                 // rejected.
-                if ((Math.Abs(DataVectorAxis.Spacing - DataVectorAxis2.Spacing) / DataVectorAxis.Spacing) <= 0.1)
+                if ((Math.Abs(FreqVectorAxis.Spacing - FreqVectorAxis2.Spacing) / FreqVectorAxis.Spacing) <= 0.1)
                 {
                     // The resampled reference replaces the reference's axes, so its pointers are
                     // fetched again.
-                    IDataVector Matched = DataResolveOperations.MatchResolution(Reference, DataVectorAxis2.First, DataVectorAxis2.Last, DataVectorAxis.Spacing);
-                    if ((Matched == null) || !Matched.CopyTo(Reference) || !VectorTools.GetPointers(Reference, out XData2, out DataVectorAxis2, out FreqVectorAxis2))
+                    IDataVector Matched = DataResolveOperations.MatchResolution(Reference, FreqVectorAxis2.First, FreqVectorAxis2.Last, FreqVectorAxis.Spacing);
+                    if ((Matched == null) || !Matched.CopyTo(Reference) || !VectorTools.GetPointers(Reference, out YData2, out FreqVectorAxis2, out DataVectorAxis2))
                     {
                         return false;
                     }
@@ -622,68 +622,68 @@ namespace DataVectorOperations
                     return false;
                 }
             }
-            if (DataVectorAxis.NumElements != DataVectorAxis2.NumElements)
+            if (FreqVectorAxis.NumElements != FreqVectorAxis2.NumElements)
             {
-                double[] NewXData = XData2;
+                double[] NewYData = YData2;
                 // The start is aligned first, by dropping leading reference points or padding
-                // zeros in front, and then the end; both edits write into NewXData.
-                if (DataVectorAxis2.First != DataVectorAxis.First)
+                // zeros in front, and then the end; both edits write into NewYData.
+                if (FreqVectorAxis2.First != FreqVectorAxis.First)
                 {
-                    if (DataVectorAxis2.First < DataVectorAxis.First)
+                    if (FreqVectorAxis2.First < FreqVectorAxis.First)
                     {
                         int TI = 0;
-                        DataVectorAxis2.PositionToIndex(DataVectorAxis.First, ref TI);
+                        FreqVectorAxis2.PositionToIndex(FreqVectorAxis.First, ref TI);
                         if (TI > 0)
                         {
-                            BasicArrayMath.DeleteElements(XData2, 0, TI - 1, ref NewXData);
+                            BasicArrayMath.DeleteElements(YData2, 0, TI - 1, ref NewYData);
                         }
                     }
                     else
                     {
                         int TI = 0;
-                        DataVectorAxis.PositionToIndex(DataVectorAxis2.First, ref TI);
+                        FreqVectorAxis.PositionToIndex(FreqVectorAxis2.First, ref TI);
                         if (TI > 0)
                         {
                             double[] ZZ = new double[TI];
                             BasicArrayMath.FillArrayWithAConstant(ZZ, 0.0);
-                            BasicArrayMath.AddArrays(ZZ, XData2, ref NewXData);
+                            BasicArrayMath.AddArrays(ZZ, YData2, ref NewYData);
                         }
                     }
                     // The axis metadata is taken from the sample so that indices in both vectors
                     // refer to the same frequencies.
-                    DataVectorAxis2.First = DataVectorAxis.First;
-                    DataVectorAxis2.NumElements = NewXData.Length;
-                    FreqVectorAxis2.SetData(NewXData);
+                    FreqVectorAxis2.First = FreqVectorAxis.First;
+                    FreqVectorAxis2.NumElements = NewYData.Length;
+                    DataVectorAxis2.SetData(NewYData);
                     // The end is edited on the data as the start edit left it.
-                    XData2 = NewXData;
+                    YData2 = NewYData;
                 }
 
-                if (DataVectorAxis2.Last != DataVectorAxis.Last)
+                if (FreqVectorAxis2.Last != FreqVectorAxis.Last)
                 {
-                    if (DataVectorAxis2.Last < DataVectorAxis.Last)
+                    if (FreqVectorAxis2.Last < FreqVectorAxis.Last)
                     {
                         int TI = 0;
-                        DataVectorAxis.PositionToIndex(DataVectorAxis2.Last, ref TI);
-                        if (TI < DataVectorAxis.NumElements)
+                        FreqVectorAxis.PositionToIndex(FreqVectorAxis2.Last, ref TI);
+                        if (TI < FreqVectorAxis.NumElements)
                         {
                             // The points after index TI are padded.
-                            double[] ZZ = new double[DataVectorAxis.NumElements - TI - 1];
+                            double[] ZZ = new double[FreqVectorAxis.NumElements - TI - 1];
                             BasicArrayMath.FillArrayWithAConstant(ZZ, 0.0);
-                            BasicArrayMath.AddArrays(XData2, ZZ, ref NewXData);
+                            BasicArrayMath.AddArrays(YData2, ZZ, ref NewYData);
                         }
                     }
                     else
                     {
                         int TI = 0;
-                        DataVectorAxis2.PositionToIndex(DataVectorAxis.Last, ref TI);
-                        if (TI < DataVectorAxis2.NumElements)
+                        FreqVectorAxis2.PositionToIndex(FreqVectorAxis.Last, ref TI);
+                        if (TI < FreqVectorAxis2.NumElements)
                         {
-                            BasicArrayMath.DeleteElements(XData2, TI + 1, DataVectorAxis2.NumElements, ref NewXData);
+                            BasicArrayMath.DeleteElements(YData2, TI + 1, FreqVectorAxis2.NumElements, ref NewYData);
                         }
                     }
-                    DataVectorAxis2.Last = DataVectorAxis.Last;
-                    DataVectorAxis2.NumElements = NewXData.Length;
-                    FreqVectorAxis2.SetData(NewXData);
+                    FreqVectorAxis2.Last = FreqVectorAxis.Last;
+                    FreqVectorAxis2.NumElements = NewYData.Length;
+                    DataVectorAxis2.SetData(NewYData);
                 }
             }
             return bRet;
@@ -696,12 +696,12 @@ namespace DataVectorOperations
                 return false;
             }
             bool bRet = false;
-            IVectorAxis FreqVectorAxis = null;
             IVectorAxis DataVectorAxis = null;
-            double[] XData = null;
-            IVectorAxis FreqVectorAxis2 = null;
+            IVectorAxis FreqVectorAxis = null;
+            double[] YData = null;
             IVectorAxis DataVectorAxis2 = null;
-            double[] XData2 = null;
+            IVectorAxis FreqVectorAxis2 = null;
+            double[] YData2 = null;
 
             IDataVector TempAbsorbance = null;
             Reference.CloneTo(ref TempAbsorbance);
@@ -709,17 +709,17 @@ namespace DataVectorOperations
             {
                 return false;
             }
-            bRet = VectorTools.GetPointers(Sample, out XData, out DataVectorAxis, out FreqVectorAxis);
+            bRet = VectorTools.GetPointers(Sample, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
             }
-            bRet = VectorTools.GetPointers(TempAbsorbance, out XData2, out DataVectorAxis2, out FreqVectorAxis2);
+            bRet = VectorTools.GetPointers(TempAbsorbance, out YData2, out FreqVectorAxis2, out DataVectorAxis2);
             if (!bRet)
             {
                 return false;
             }
-            AxisTypes SA = (AxisTypes)FreqVectorAxis.AxisUnit;
+            AxisTypes SA = (AxisTypes)DataVectorAxis.AxisUnit;
             if (SA != AxisTypes.Absorbance)
             {
                 Sample.StartObjectChange();
@@ -729,8 +729,8 @@ namespace DataVectorOperations
             // The reference is subtracted in the sample's working unit.
             VectorConversions.Convert(TempAbsorbance, AxisTypes.Absorbance);
             double SF, EF;
-            double XStart = DataVectorAxis.First;
-            double XEnd = DataVectorAxis.Last;
+            double XStart = FreqVectorAxis.First;
+            double XEnd = FreqVectorAxis.Last;
             if (StartFreq > EndFreq)
             {
                 SF = EndFreq;
@@ -798,24 +798,24 @@ namespace DataVectorOperations
             // grid-aligned end points.
             PreAccordianSpectrum(TempAbsorbance);
             AccordianSpectrum(TempAbsorbance, LL, true);
-            VectorTools.GetPointers(TempAbsorbance, out XData2, out DataVectorAxis2, out FreqVectorAxis2);
+            VectorTools.GetPointers(TempAbsorbance, out YData2, out FreqVectorAxis2, out DataVectorAxis2);
             // Lengths are compared after resampling; if they differ, the element-by-element
             // correlation below would read mismatched points.
-            if (XData.Length != XData2.Length)
+            if (YData.Length != YData2.Length)
             {
                 VectorConversions.Convert(Sample, SA);
                 return false;
             }
             double ABC = 0, BCC = 0;
-            int NoE = XData.Length;
+            int NoE = YData.Length;
             // Correlation uses two-step differences of sample and reference, so a constant offset
             // in either spectrum does not affect the scale factor.
             for (int i = Math.Max(SI, 1); i < (EI - 1); i++)
             {
-                if (((!(BasicMathTools.IsNaN(XData2[i]) || BasicMathTools.IsNaN(XData[i]) || BasicMathTools.IsNaN(XData2[i + 2]) || BasicMathTools.IsNaN(XData[i + 2])))))
+                if (((!(BasicMathTools.IsNaN(YData2[i]) || BasicMathTools.IsNaN(YData[i]) || BasicMathTools.IsNaN(YData2[i + 2]) || BasicMathTools.IsNaN(YData[i + 2])))))
                 {
-                    double test1 = (XData[i + 2] - XData[i]);
-                    double test2 = (XData2[i + 2] - XData2[i]);
+                    double test1 = (YData[i + 2] - YData[i]);
+                    double test2 = (YData2[i + 2] - YData2[i]);
                     ABC += ((test1 * test2));
                     BCC += ((test2 * test2));
                 }
@@ -857,22 +857,22 @@ namespace DataVectorOperations
                 return false;
             }
             bool bRet = false;
-            IVectorAxis FreqVectorAxis = null;
             IVectorAxis DataVectorAxis = null;
-            double[] XData = null;
-            double[] NewXData = null;
+            IVectorAxis FreqVectorAxis = null;
+            double[] YData = null;
+            double[] NewYData = null;
 
-            bRet = VectorTools.GetPointers(Sample, out XData, out DataVectorAxis, out FreqVectorAxis);
+            bRet = VectorTools.GetPointers(Sample, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
             }
             // See if we need to do a fancy shift.
-            if ((AxisTypes)DataVectorAxis.AxisUnit == AxisTypes.RamanShift)
+            if ((AxisTypes)FreqVectorAxis.AxisUnit == AxisTypes.RamanShift)
             {
                 return RamanAccordianSpectrum(Sample, LaserBase, ApplyIfTooFar);
             }
-            if ((AxisTypes)DataVectorAxis.AxisUnit != AxisTypes.Wavenumbers)
+            if ((AxisTypes)FreqVectorAxis.AxisUnit != AxisTypes.Wavenumbers)
             {
                 return true;
             }
@@ -895,7 +895,7 @@ namespace DataVectorOperations
 
             float FF = (float)(LaserBase / LF);
             bool DidNotAbs = false;
-            AxisTypes OldAxis = (AxisTypes)FreqVectorAxis.AxisUnit;
+            AxisTypes OldAxis = (AxisTypes)DataVectorAxis.AxisUnit;
             if (OldAxis != AxisTypes.LogAbsorbance)
             {
                 Sample.StartObjectChange();
@@ -903,34 +903,34 @@ namespace DataVectorOperations
                 Sample.EndObjectChange();
                 DidNotAbs = true;
             }
-            double XPosV = XData[0];
-            double Stepped = DataVectorAxis.Spacing;
-            int IsPoint = (int)(DataVectorAxis.First / Stepped);
+            double FirstValue = YData[0];
+            double Stepped = FreqVectorAxis.Spacing;
+            int FirstGridIndex = (int)(FreqVectorAxis.First / Stepped);
 
             double A1 = 0, A2 = 0, A3 = 0, A4 = 0;
             int i;
-            int NE = XData.Length;
-            NewXData = new double[NE];
-            if (NewXData == null)
+            int NE = YData.Length;
+            NewYData = new double[NE];
+            if (NewYData == null)
             {
                 return false;
             }
             for (i = 0; i < NE; i++)
             {
-                // Resample at scaled index RR = (i + IsPoint) * FF; e.g. IsPoint 1000, FF 1.0002,
-                // i 0 gives RR 1000.2, so V2 = 1000, V21 = 0 and DIV = 0.2 of the way toward the
-                // next point.
+                // Resample at scaled index RR = (i + FirstGridIndex) * FF; e.g. FirstGridIndex
+                // 1000, FF 1.0002, i 0 gives RR 1000.2, so V2 = 1000, V21 = 0 and DIV = 0.2 of the
+                // way toward the next point.
                 double NewV = double.NaN;
-                double RR = ((i + IsPoint) * FF);
+                double RR = ((i + FirstGridIndex) * FF);
                 int V2 = (int)RR;
                 int V21;
-                if (V2 < IsPoint)
+                if (V2 < FirstGridIndex)
                 {
                     V21 = 0;
                 }
                 else
                 {
-                    V21 = V2 - IsPoint;
+                    V21 = V2 - FirstGridIndex;
                 }
                 // Four neighbours V21-1..V21+2 must lie inside the array, so V21 is limited to
                 // 1..NE-3; points outside that range stay NaN and are filled by the edge passes
@@ -941,14 +941,14 @@ namespace DataVectorOperations
                     // An exact hit on a grid point takes the sample there.
                     if (DIV == 0)
                     {
-                        NewV = XData[V21];
+                        NewV = YData[V21];
                     }
                     else
                     {
-                        A1 = XData[V21 - 1];
-                        A2 = XData[V21];
-                        A3 = XData[V21 + 1];
-                        A4 = XData[V21 + 2];
+                        A1 = YData[V21 - 1];
+                        A2 = YData[V21];
+                        A3 = YData[V21 + 1];
+                        A4 = YData[V21 + 2];
                         if (!(BasicMathTools.IsNaN(A1) || BasicMathTools.IsNaN(A2) || BasicMathTools.IsNaN(A3) || BasicMathTools.IsNaN(A3)))
                         {
                             double DIV2 = (DIV * DIV);
@@ -960,11 +960,11 @@ namespace DataVectorOperations
                         }
                     }
                 }
-                NewXData[i] = NewV;
+                NewYData[i] = NewV;
             }
-            if (BasicMathTools.IsNaN(NewXData[0]))
+            if (BasicMathTools.IsNaN(NewYData[0]))
             {
-                NewXData[0] = XPosV;
+                NewYData[0] = FirstValue;
             }
             // Up to ten leading NaN points are replaced by the first finite value found; if index
             // 1 through 10 are all NaN, they are overwritten with the NaN at index 11.
@@ -972,7 +972,7 @@ namespace DataVectorOperations
             i = 1;
             while (!Done)
             {
-                if (BasicMathTools.IsNaN(NewXData[i]))
+                if (BasicMathTools.IsNaN(NewYData[i]))
                 {
                     i++;
                     if (i > 10)
@@ -989,7 +989,7 @@ namespace DataVectorOperations
             // than NaN.
             for (int j = 1; j < i; j++)
             {
-                NewXData[j] = NewXData[i];
+                NewYData[j] = NewYData[i];
             }
 
             // The same fill runs from the trailing end, scanning at most ten points back from
@@ -998,7 +998,7 @@ namespace DataVectorOperations
             i = 1;
             while (!Done)
             {
-                if (BasicMathTools.IsNaN(NewXData[NE - i]))
+                if (BasicMathTools.IsNaN(NewYData[NE - i]))
                 {
                     i++;
                     if (i > 10)
@@ -1013,35 +1013,35 @@ namespace DataVectorOperations
             }
             for (int j = 1; j < i; j++)
             {
-                NewXData[NE - j] = NewXData[NE - i];
+                NewYData[NE - j] = NewYData[NE - i];
             }
 
             Sample.StartObjectChange();
             // The axis ends are snapped to a grid of LF/16384/64, with +0.5 so the truncation
             // rounds to nearest; e.g. LF 15798, First 400.1 gives 400.1*16384/15798*64 + 0.5,
             // truncated, then scaled back.
-            double A11 = DataVectorAxis.First * 16384 / LF * (64);
+            double A11 = FreqVectorAxis.First * 16384 / LF * (64);
 
             A11 += 0.5;
             A11 = (int)(A11) / (64.0) * (LF / 16384);
-            DataVectorAxis.First = A11;
-            A11 = DataVectorAxis.Last * 16384 / LF * (64);
+            FreqVectorAxis.First = A11;
+            A11 = FreqVectorAxis.Last * 16384 / LF * (64);
 
             A11 += 0.5;
             A11 = (int)(A11) / (64.0) * (LF / 16384);
-            DataVectorAxis.Last = A11;
+            FreqVectorAxis.Last = A11;
 
             // Scaling both ends and LF by FF keeps the axis consistent with the stored laser
             // frequency, so a second call with the same LaserBase returns early at the LF ==
             // LaserBase check.
-            DataVectorAxis.First *= FF;
-            DataVectorAxis.Last *= FF;
+            FreqVectorAxis.First *= FF;
+            FreqVectorAxis.Last *= FF;
             LF *= FF;
             SpecParams.SetByName("LaserFrequency", LF);
             // NumElements is set before SetNewDataAndRange so the new range covers the same NE
             // points that were resampled.
-            DataVectorAxis.NumElements = NE;
-            VectorTools.SetNewDataAndRange(Sample, DataVectorAxis.First, DataVectorAxis.Last, NewXData);
+            FreqVectorAxis.NumElements = NE;
+            VectorTools.SetNewDataAndRange(Sample, FreqVectorAxis.First, FreqVectorAxis.Last, NewYData);
             // This returns the written values to the unit the data had on entry.
             if (DidNotAbs)
             {
@@ -1126,15 +1126,15 @@ namespace DataVectorOperations
                 return false;
             }
             bool bRet = false;
-            IVectorAxis FreqVectorAxis = null;
             IVectorAxis DataVectorAxis = null;
-            double[] XData = null;
-            bRet = VectorTools.GetPointers(Sample, out XData, out DataVectorAxis, out FreqVectorAxis);
+            IVectorAxis FreqVectorAxis = null;
+            double[] YData = null;
+            bRet = VectorTools.GetPointers(Sample, out YData, out FreqVectorAxis, out DataVectorAxis);
             if (!bRet)
             {
                 return false;
             }
-            if ((AxisTypes)DataVectorAxis.AxisUnit != AxisTypes.RamanShift)
+            if ((AxisTypes)FreqVectorAxis.AxisUnit != AxisTypes.RamanShift)
             {
                 return false;
             }
