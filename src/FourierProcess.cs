@@ -33,8 +33,8 @@ namespace DataVectorOperations
                 PhaseData.GetAxisByType(DataVectorInterfaces.DimensionTypes.AbscissaAxis, ref abscissaAxis);
                 abscissaAxis.AxisUnit = (int)AxisTypes.DataPoints;
                 abscissaAxis.NumElements = fftLength;
-                abscissaAxis.First = (double)(fftLength / -2f);
-                abscissaAxis.Last = (double)(fftLength / 2f - 1f);
+                abscissaAxis.First = fftLength / -2f;
+                abscissaAxis.Last = fftLength / 2f - 1f;
                 // pass the values back - we dont need to worry about what is the "output dimension" - the object handled this during initialization
                 PhaseData.SetDataByType(DataVectorInterfaces.DimensionTypes.Area, phaseArray);
             }
@@ -74,8 +74,8 @@ namespace DataVectorOperations
                 axis.AxisUnit = (int)AxisTypes.Transform;
                 fftLength = transformArray.Length;
                 abscissaAxis.NumElements = fftLength;
-                abscissaAxis.First = (double)(fftLength / -2f);
-                abscissaAxis.Last = (double)(fftLength / 2f - 1f);
+                abscissaAxis.First = fftLength / -2f;
+                abscissaAxis.Last = fftLength / 2f - 1f;
                 SampleInfo.SetDataByType(DataVectorInterfaces.DimensionTypes.Area, transformArray);
                 NumTransformPoints = fftLength;
             }
@@ -117,7 +117,7 @@ namespace DataVectorOperations
                 fftLength = correctedTransformArray.GetLength(0);
                 abscissaAxis.NumElements = fftLength;
                 abscissaAxis.First = 0.0;
-                abscissaAxis.Last = (double)(Bandwidth * ((float)fftLength - 1f) / (float)fftLength);
+                abscissaAxis.Last = Bandwidth * (fftLength - 1f) / fftLength;
                 SampleInfo.SetDataByType(DataVectorInterfaces.DimensionTypes.Area, correctedTransformArray);
             }
             return retStatus;
@@ -146,8 +146,8 @@ namespace DataVectorOperations
 
             // Rounds log2 of the point count and adds ZeroFillLevel. Example: 4000 points with
             // level 1 gives 12 + 1 = 13, an 8192-point transform.
-            Log2Size = (int)(Math.Log((double)axisNumb) / log2 + 0.5) + ZeroFillLevel;
-            PhasesLog2Size = (int)(Math.Log((double)PhaseTransformSize) / log2 + 0.5);
+            Log2Size = (int)(Math.Log(axisNumb) / log2 + 0.5) + ZeroFillLevel;
+            PhasesLog2Size = (int)(Math.Log(PhaseTransformSize) / log2 + 0.5);
 
             returnStatus = PhaseCalculate(SampleInfo, out phaseCollector, PhaseLength, PhasesLog2Size, PeakLocation, Apodization, PhaseCorrection);
 

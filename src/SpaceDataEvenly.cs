@@ -156,13 +156,13 @@ namespace DataVectorOperations
 
         private void CalculateCoefficients(double[] XArray, uint XIndex, double[] YArray, uint YIndex)
         {
-            double	dX1 = (double)XArray[XIndex - 1], 
-					dX2 = (double)XArray[XIndex], 
-					dX3 = (double)XArray[XIndex + 1];
+            double	dX1 = XArray[XIndex - 1], 
+					dX2 = XArray[XIndex], 
+					dX3 = XArray[XIndex + 1];
 
-            double	dY1 = (double)YArray[YIndex - 1], 
-					dY2 = (double)YArray[YIndex], 
-					dY3 = (double)YArray[YIndex + 1];
+            double	dY1 = YArray[YIndex - 1], 
+					dY2 = YArray[YIndex], 
+					dY3 = YArray[YIndex + 1];
 
             double	dYDif12 = dY2 - dY1, 
 					dYDif23 = dY3 - dY2, 

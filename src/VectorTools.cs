@@ -404,7 +404,7 @@ namespace DataVectorOperations
                         ReturnValue = IndexBeyondTheEnd;
                     }
                 }
-                else if ((NumElements > 0) && (BasicMathTools.Compare(XPosition, XData[0], (double)0.0001)))
+                else if ((NumElements > 0) && (BasicMathTools.Compare(XPosition, XData[0], 0.0001)))
                 {
                     Index = 0;
                     ReturnValue = true;
@@ -495,7 +495,7 @@ namespace DataVectorOperations
                     }
                 }
                 // Just 1 element. Check it out.
-                else if ((NumElements > 0) && (BasicMathTools.Compare(XPosition, XData[0], (double)0.0001)))
+                else if ((NumElements > 0) && (BasicMathTools.Compare(XPosition, XData[0], 0.0001)))
                     ReturnValue = true;
             }
 
@@ -721,12 +721,12 @@ namespace DataVectorOperations
                 if (XAxis1.ImplicitData)
                 {
                     // Implicit axes are compared by their end points only, each within 0.001.
-                    if (!BasicMathTools.Compare(XAxis1.First, XAxis2.First, (double)0.001))
+                    if (!BasicMathTools.Compare(XAxis1.First, XAxis2.First, 0.001))
                         ReturnValue = false;
 
                     if (ReturnValue)
                     {
-                        if (!BasicMathTools.Compare(XAxis1.Last, XAxis2.Last, (double)0.001))
+                        if (!BasicMathTools.Compare(XAxis1.Last, XAxis2.Last, 0.001))
                             ReturnValue = false;
                     }
                 }
@@ -742,7 +742,7 @@ namespace DataVectorOperations
                     // count.
                     for (int i = 0; i < XAxis1.NumPopulatedElements; ++i)
                     {
-                        if (!BasicMathTools.Compare(dArr1[i], dArr2[i], (double)0.001))
+                        if (!BasicMathTools.Compare(dArr1[i], dArr2[i], 0.001))
                         {
                             ReturnValue = false;
                             break;
@@ -777,7 +777,7 @@ namespace DataVectorOperations
             {
                 D1 = GetDataSpacing(DataVector1);
                 D2 = GetDataSpacing(DataVector2);
-                ReturnValue = (BasicMathTools.Compare(D1, D2, (double)0.001));
+                ReturnValue = (BasicMathTools.Compare(D1, D2, 0.001));
             }
             else
                 ReturnValue = false;
@@ -809,7 +809,7 @@ namespace DataVectorOperations
                 {
                     D1 = GetDataSpacing(DataVector1);
                     D2 = GetDataSpacing(DataVector2);
-                    ReturnValue = (BasicMathTools.Compare(D1, D2, (double)0.001)) && BasicMathTools.Compare(Axis1.First, Axis2.First, (double)0.001) && (Axis1.NumPopulatedElements == Axis2.NumPopulatedElements);
+                    ReturnValue = (BasicMathTools.Compare(D1, D2, 0.001)) && BasicMathTools.Compare(Axis1.First, Axis2.First, 0.001) && (Axis1.NumPopulatedElements == Axis2.NumPopulatedElements);
                 }
                 else
                 {
@@ -1709,7 +1709,7 @@ namespace DataVectorOperations
                 double dCalcX = 0;
                 // This version uses a looser relative slack of 2e-4 and the ImplicitExtend
                 // lookups. It otherwise follows SetLimits step for step.
-                double Border = (double)2e-4;
+                double Border = 2e-4;
                 double Test = 0;
                 int LeftIndex = 0;
                 int RightIndex = 0;
@@ -2580,7 +2580,7 @@ namespace DataVectorOperations
             // The input is brought to 0–1 first. Log units use 10^-v, so 0.3 becomes about 0.501;
             // percent units are divided by 100.
             if ((AxisValue == AxisTypes.atLogPercentReflectance) || (AxisValue == AxisTypes.atLogPercentTransmittance))
-                SinglebeamValue = Math.Pow((double)10, -SinglebeamValue);
+                SinglebeamValue = Math.Pow(10, -SinglebeamValue);
             else if ((AxisValue == AxisTypes.atPercentReflectance) || (AxisValue == AxisTypes.atPercentTransmittance))
                 SinglebeamValue /= 100;
             else if ((AxisValue == AxisTypes.atP2ONormalized) || (AxisValue == AxisTypes.atDEPTransmittance))
